@@ -115,7 +115,7 @@ namespace Elvalia.Forms.Skin
                 scroll_value = rect.Y;
             else if (max_scroll_value < rect.Bottom)
                 scroll_value += rect.Bottom - max_scroll_value;
-            this.set_vertical_scroll_value(scroll_value);
+            this.scrollableControlExtension.set_vertical_scroll_value(scroll_value);
             this.Invalidate();
         }
 
