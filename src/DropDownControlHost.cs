@@ -34,6 +34,8 @@ namespace Elvalia.Forms.Skin
                     m_toolStripDropDown.Padding = new Padding(1, 0, 1, 0);
                     // AutoClose is off, so the drop-down stays open until CloseDropDown is called.
                     m_toolStripDropDown.AutoClose = false;
+                    m_toolStripDropDown.Opening += (sender, e) => Opening?.Invoke(this, e);
+                    m_toolStripDropDown.Opened += (sender, e) => Opened?.Invoke(this, e);
                 }
                 return m_toolStripDropDown;
             }

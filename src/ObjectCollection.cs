@@ -30,7 +30,7 @@ namespace Elvalia.Forms.Skin
             this.collection = new List<object>();
         }
 
-        public ObjectCollection() : base()
+        public ObjectCollection() : this(null)
         {
         }
 

@@ -9,7 +9,8 @@ using System.Windows.Forms;
 namespace Elvalia.Forms.Skin
 {
     /// <summary>
-    /// Step list control. Only the vertical orientation paints anything; horizontal draws nothing.
+    /// Step list control. Vertical stacks the items top to bottom; horizontal lays them out left to
+    /// right, each an equal share of the width, with the title and description under the circle.
     /// </summary>
     public class Steps : ScrollControl
     {
@@ -54,6 +55,14 @@ namespace Elvalia.Forms.Skin
             switch (Orientation)
             {
                 case Orientation.Horizontal:
+                    int left = 0;
+                    for (int i = 0; i < Items.Count; i++)
+                    {
+                        MeasureItemEventArgs arg = OnMeasureItem(e.Graphics, i);
+                        Rectangle rectangle = new Rectangle(Padding.Left + left, Padding.Top - VerticalScroll.Value, arg.ItemWidth, arg.ItemHeight);
+                        OnDrawItem(new DrawItemEventArgs(e.Graphics, Font, rectangle, i, DrawItemState.Default));
+                        left += arg.ItemWidth;
+                    }
                     break;
                 case Orientation.Vertical:
                     int hight = 0;
@@ -77,17 +86,21 @@ namespace Elvalia.Forms.Skin
         public event MeasureItemEventHandler MeasureItem;
         /// <summary>
         /// Default height is the 24 px status circle plus the wrapped description height plus six 5
-        /// px gaps; handlers may override the result.
+        /// px gaps, and the 24 px title line under the circle when horizontal; handlers may override
+        /// the result.
         /// </summary>
         protected virtual MeasureItemEventArgs OnMeasureItem(Graphics graphics, int index)
         {
             MeasureItemEventArgs e = new MeasureItemEventArgs(graphics, index);
             int spacing = 5;
             StepsItem item = Items[index];
-            SizeF size = graphics.MeasureString(item.Description, new Font("微软雅黑", 9f), Width - Padding.Horizontal - (spacing * 2));
+            int width = Width - Padding.Horizontal;
+            if (Orientation == Orientation.Horizontal) width /= Items.Count;
+            SizeF size = graphics.MeasureString(item.Description, new Font("微软雅黑", 9f), width - (spacing * 2));
 
             e.ItemHeight = 24 + (int)size.Height + (spacing * 6);
-            e.ItemWidth = Width - Padding.Horizontal;
+            if (Orientation == Orientation.Horizontal) e.ItemHeight += 24;
+            e.ItemWidth = width;
             if (MeasureItem != null) MeasureItem(this, e);
             return e;
         }
@@ -136,21 +149,28 @@ namespace Elvalia.Forms.Skin
                     e.Graphics.DrawEllipse(pen, statusrectangle);
                     TextRenderer.DrawText(e.Graphics, (e.Index + 1).ToString(), new Font("微软雅黑", 9f), statusrectangle, color, Color.Transparent, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
                 }
-                // The connecting line is drawn under every item but the last.
-                if (Items.Count - 1 > e.Index)//绘制竖线
+                bool horizontal = Orientation == Orientation.Horizontal;
+                // The connecting line is drawn after every item but the last: across to the next
+                // circle when horizontal, down to the next one when vertical.
+                if (Items.Count - 1 > e.Index)//绘制连线
                 {
                     e.Graphics.SmoothingMode = SmoothingMode.Default;
                     Rectangle lineRectangle = new Rectangle(statusrectangle.X, statusrectangle.Bottom + 2, statusrectangle.Width, e.Bounds.Height - statusrectangle.Height - 2);
                     pen.Color = Color.FromArgb(192, 196, 204);
-                    e.Graphics.DrawLine(pen, lineRectangle.X + lineRectangle.Width / 2, lineRectangle.Top, lineRectangle.X + lineRectangle.Width / 2, lineRectangle.Bottom);
+                    int middle = statusrectangle.Y + statusrectangle.Height / 2;
+                    if (horizontal) e.Graphics.DrawLine(pen, statusrectangle.Right + 2, middle, e.Bounds.Right, middle);
+                    else e.Graphics.DrawLine(pen, lineRectangle.X + lineRectangle.Width / 2, lineRectangle.Top, lineRectangle.X + lineRectangle.Width / 2, lineRectangle.Bottom);
                 }
 
                 //绘制标题
                 Rectangle titleRectangle = new Rectangle(statusrectangle.Right + spacing, e.Bounds.Y + spacing, e.Bounds.Width - statusrectangle.Width - spacing * 2 - 1, statussize.Height);
+                // Horizontal items put the title under the circle, where the line does not run.
+                if (horizontal) titleRectangle = new Rectangle(e.Bounds.X + spacing, statusrectangle.Bottom + spacing, e.Bounds.Width - spacing * 2, statussize.Height);
 
                 TextRenderer.DrawText(e.Graphics, item.Title, new Font("微软雅黑", 12), titleRectangle, color, Color.Transparent, TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
                 //绘制描述文本
                 Rectangle contentRectangle = new Rectangle(statusrectangle.Right + spacing, statusrectangle.Bottom + spacing, e.Bounds.Width - statusrectangle.Width - spacing * 2 - 1, e.Bounds.Height - statussize.Height - spacing);
+                if (horizontal) contentRectangle = new Rectangle(titleRectangle.X, titleRectangle.Bottom + spacing, titleRectangle.Width, e.Bounds.Bottom - titleRectangle.Bottom - spacing);
                 using (var brush = new SolidBrush(color))
                 using (var strformat = new StringFormat())
                 {

@@ -67,6 +67,7 @@ namespace Elvalia.Forms.Skin
             this.ShowTabs = true;
             base.BackColor = m_BackColor;
             TabPages = new TabPageCollection(this);
+            ControlRemoved += TabControl_ControlRemoved;
         }
         #endregion
 

@@ -11,7 +11,7 @@ namespace Elvalia.Forms.Skin
     /// Holds the pages of a TabControl. A page added through Add also becomes a child control of
     /// the owner and, when the owner is sited, a component of its Container.
     /// </summary>
-    [Editor("Elvalia.Forms.Design.TabControlUITypeEditor", typeof(System.Drawing.Design.UITypeEditor))]
+    [Editor("Elvalia.Forms.Skin.Design.CollectionEditor", typeof(System.Drawing.Design.UITypeEditor))]
     public class TabPageCollection : IList, ICollection, IEnumerable, ICollection<TabPage>, IEnumerable<TabPage>
     {
         private readonly TabControl owner;
@@ -128,12 +128,12 @@ namespace Elvalia.Forms.Skin
             if (Contains(page))
             {
                 page.parent = owner;
+                // Taken out of the list first, so the owner's ControlRemoved handler finds it gone.
+                result =_collection.Remove(page);
                 owner.Controls.Remove(page);
                 /////////////////////////////////
                 if (owner.Container != null) owner.Container.Remove(page);
                 /////////////////////////////////
-
-                result =_collection.Remove(page);
             }
             return result;
         }

@@ -19,8 +19,6 @@ namespace Elvalia.Forms.Skin
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool isExpanded;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal bool isSelected;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool isVisible;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal Rectangle bounds;
@@ -70,13 +68,13 @@ namespace Elvalia.Forms.Skin
         public bool IsExpanded => isExpanded;
 
         [Browsable(false)]
-        public bool IsSelected => isSelected;
+        public bool IsSelected => TreeView != null && TreeView.SelectedNode == this;
 
         [Browsable(false)]
         public bool IsVisible => isVisible;
 
         [Browsable(false)]
-        public TreeNode LastNode { get; }
+        public TreeNode LastNode => Nodes.Count > 0 ? Nodes[Nodes.Count - 1] : null;
 
         [Browsable(false)]
         public int Level

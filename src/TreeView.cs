@@ -78,6 +78,7 @@ namespace Elvalia.Forms.Skin
             allNodes.ForEach(delegate (TreeNode node)
             {
                 node.bounds = new Rectangle();
+                node.isVisible = false;
             });
 
             //得到全部可见节点并绘制
@@ -148,7 +149,7 @@ namespace Elvalia.Forms.Skin
                     // Indent 19 and level 1 that is 43 - 9 = 34.
                     int left = bounds.Right - 9;
 
-                    using (Pen pen = new Pen(Color.Black))
+                    using (Pen pen = new Pen(LineColor))
                     {
                         pen.DashStyle = DashStyle.Dot;
                         // index 0 is the very first row of the tree, so its line starts at
@@ -253,6 +254,7 @@ namespace Elvalia.Forms.Skin
             // The text rectangle is stored as the node's bounds, and the same rectangle is
             // registered for row hit-testing.
             node.bounds = bounds;
+            node.isVisible = true;
             treeNode_RectangleCollection.Add(new KeyValuePair<TreeNode, Rectangle>(node, bounds));
         }
 
@@ -448,6 +450,16 @@ namespace Elvalia.Forms.Skin
         public void EndUpdate()
         {
             beginUpdate = false;
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Repaints the tree, unless an update begun by BeginUpdate is still open.
+        /// </summary>
+        public new void Invalidate()
+        {
+            if (!beginUpdate)
+                base.Invalidate();
         }
 
         /// <summary>Expands All.</summary>
