@@ -377,6 +377,7 @@ namespace Elvalia.Forms.Skin
         protected override void OnMouseUp(MouseEventArgs e)
         {
             // Pressed state is cleared on any button release, even outside the control.
+            var pressed = clickButton;
             clickButton = null;
             if (e.Button == MouseButtons.Left)
             {
@@ -384,10 +385,10 @@ namespace Elvalia.Forms.Skin
                 {
                     if (item.Value.Contains(e.Location))
                     {
-                        // The click is raised for whichever button is under the release point, not
-                        // necessarily the pressed one, and also for disabled buttons.
-                        var args = new ButtonGroupEventArgs(item.Key);
-                        ItemClicked?.Invoke(this, args);
+                        // The click is raised only for an enabled button that was pressed and is
+                        // released on.
+                        if (item.Key == pressed && item.Key.Enabled)
+                            ItemClicked?.Invoke(this, new ButtonGroupEventArgs(item.Key));
                         Invalidate();
                         return;
                     }

@@ -12,8 +12,8 @@ namespace Elvalia.Forms.Skin
         public static Color Blend(this Color baseColor, Color parentColor)
         {
             float fA = parentColor.A;
-            // Dividing by 256 means an opaque top colour still leaves a small share of the base.
-            float bA = baseColor.A - (fA * baseColor.A / 256);
+            // An opaque top colour leaves nothing of the base.
+            float bA = baseColor.A - (fA * baseColor.A / 255);
             float am = fA + bA;
             int r = Convert.ToInt32((fA * parentColor.R + bA * baseColor.R) / am);
             int g = Convert.ToInt32((fA * parentColor.G + bA * baseColor.G) / am);

@@ -238,8 +238,8 @@ namespace Elvalia.Forms.Skin
 
 
         /// <summary>
-        /// While there are items, every dialog key is consumed here. Down from -1 selects item 0;
-        /// Up stops at 0 and Down at the last item.
+        /// While there are items, Up and Down are consumed here and other keys go on to the base.
+        /// Down from -1 selects item 0; Up stops at 0 and Down at the last item.
         /// </summary>
         protected override bool ProcessDialogKey(Keys keyData)
         {
@@ -253,6 +253,7 @@ namespace Elvalia.Forms.Skin
                         SelectedIndex++;
                         SetItemVisible(SelectedIndex);
                     }
+                    return true;
                 }
                 else if (keyData == Keys.Up)
                 {
@@ -261,8 +262,8 @@ namespace Elvalia.Forms.Skin
                         SelectedIndex--;
                         SetItemVisible(SelectedIndex);
                     }
+                    return true;
                 }
-                return true;
             }
             return base.ProcessDialogKey(keyData);
         }

@@ -61,8 +61,8 @@ namespace Elvalia.Forms.Skin
         {
             collection.Add(item);
             owner?.Invalidate();
-            // Returns the new count, one more than the index of the added item.
-            return collection.Count;
+            // Returns the index of the added item, as IList.Add does.
+            return collection.Count - 1;
         }
 
         public void AddRange(IEnumerable<object> collection)

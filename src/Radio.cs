@@ -52,13 +52,13 @@ namespace Elvalia.Forms.Skin
             Application.DoEvents();
             if (check)
             {
-                // Queues six repaints; progress already holds 6 when they run, as each queued
-                // action only repaints.
+                // Queues six steps, each setting its own size and painting it at once.
                 for (int i = 1; i < 7; i++)
                 {
-                    progress = i;
+                    int step = i;
                     Action act = new Action(() => {
-                        Invalidate();
+                        progress = step;
+                        Refresh();
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(15);
                     });

@@ -25,9 +25,8 @@ namespace Elvalia.Forms.Skin
             var p2 = new Point(rect.Right, rect.Y);
             path.AddLine(p1, p2);
             p1 = p2;
-            // The tip sits at half the shorter side down, which is mid-height only when height is
-            // the shorter side.
-            p2 = new Point(p2.X + indent, p2.Y + Math.Min(rect.Height, rect.Width) / 2);
+            // The tip sits at mid-height.
+            p2 = new Point(p2.X + indent, p2.Y + rect.Height / 2);
             path.AddLine(p1, p2);
             p1 = p2;
             p2 = new Point(rect.Right, rect.Bottom);
@@ -55,7 +54,7 @@ namespace Elvalia.Forms.Skin
             var p2 = new Point(rect.Right, rect.Y);
             path.AddLine(p1, p2);
             p1 = p2;
-            p2 = new Point(p2.X + indent, p2.Y + Math.Min(rect.Height, rect.Width) / 2);
+            p2 = new Point(p2.X + indent, p2.Y + rect.Height / 2);
             path.AddLine(p1, p2);
             p1 = p2;
             p2 = new Point(rect.Right, rect.Bottom);
@@ -66,7 +65,7 @@ namespace Elvalia.Forms.Skin
             p1 = p2;
             // The left notch uses the same indent as the right point so adjacent segments fit
             // together.
-            p2 = new Point(rect.X + indent, rect.Y + Math.Min(rect.Height, rect.Width) / 2);
+            p2 = new Point(rect.X + indent, rect.Y + rect.Height / 2);
             path.AddLine(p1, p2);
             p1 = p2;
             p2 = new Point(rect.X, rect.Y);
@@ -94,7 +93,7 @@ namespace Elvalia.Forms.Skin
             p2 = new Point(rect.X, rect.Bottom);
             path.AddLine(p1, p2);
             p1 = p2;
-            p2 = new Point(rect.X + indent, rect.Y + Math.Min(rect.Height, rect.Width) / 2);
+            p2 = new Point(rect.X + indent, rect.Y + rect.Height / 2);
             path.AddLine(p1, p2);
             p1 = p2;
             p2 = new Point(rect.X, rect.Y);

@@ -170,9 +170,9 @@ namespace Elvalia.Forms.Skin
             // 60 wide, centred in the rectangle.
             var horizontal_width = icon_size.Width + ((icon_size != default && text_size != default) ? 4 : 0) + text_size.Width;
             var left = rect.Left + (rect.Width - horizontal_width) / 2;
-            // Despite the name, IconOnRight draws the icon first, so it ends up to the left of the
-            // text.
-            if (IconOnRight || loading)
+            // IconOnRight draws the text first, so the icon ends up right of it; the loading spinner
+            // always comes before the text.
+            if (!IconOnRight || loading)
             {
                 DrawIcon();
                 DrawText();
@@ -253,14 +253,14 @@ namespace Elvalia.Forms.Skin
         /// </summary>
         protected override void OnClick(EventArgs e)
         {
-            // The form's DialogResult is set after Click handlers run, so a handler cannot stop
-            // the form from closing by setting it.
-            base.OnClick(e);
-
+            // The form's DialogResult is set before Click handlers run, so a handler can still
+            // change it, as with a Windows Forms Button.
             Form parentForm = this.FindForm();
 
             if (parentForm != null)
                 parentForm.DialogResult = this.DialogResult;
+
+            base.OnClick(e);
         }
 
         /// <summary>
@@ -288,9 +288,9 @@ namespace Elvalia.Forms.Skin
         }
         public void PerformClick()
         {
-            // PerformClick bypasses mouse handling, so it fires even while the button is disabled
-            // or loading.
-            OnClick(System.EventArgs.Empty);
+            // Like a mouse click, it does nothing while the button is disabled or loading.
+            if (this.Enabled && !loading)
+                OnClick(System.EventArgs.Empty);
         }
         #endregion
 

@@ -160,7 +160,6 @@ namespace Elvalia.Forms.Skin
                         else if (!string.IsNullOrEmpty(page.FocusImageKey))
                             g.image = img_list.Images[page.FocusImageKey];
                     }
-                    c++;
                 }
                 // Headers grow to fit their text but never shrink below ItemSize. Side headers
                 // grow in height and use the text width, because the text is drawn vertically.
@@ -200,6 +199,7 @@ namespace Elvalia.Forms.Skin
                     DrawItem(this, new DrawItemEventArgs(e.Graphics, this.Font, rect, c, g.itemState));
                 else
                     drawTabPage(new PaintEventArgs(e.Graphics, rect), ref g);
+                c++;
                 if (this.Alignment == TabAlignment.Left || alignment == TabAlignment.Right)
                     m += rect.Height + Interval;
                 else if (this.Alignment == TabAlignment.Bottom || alignment == TabAlignment.Top)

@@ -171,7 +171,7 @@ namespace Elvalia.Forms.Skin
             get
             {
                 // The child collection is created on first access and takes the tree known at that
-                // moment. Add and AddRange later update only this one level.
+                // moment; adding this node to a tree later hands the tree down to every level.
                 if (nodes == null)
                 {
                     nodes = new TreeNodeCollection();
@@ -193,15 +193,15 @@ namespace Elvalia.Forms.Skin
         {
             get
             {
-                // The path is built from Name, not Text, with a separator before each segment.
-                // With separator "\", root "a" and child "b", the path is "\a\b". A detached node
+                // The path is the Text of each node from the root down, joined by the separator:
+                // with separator "\", root "a" and child "b", the path is "a\b". A detached node
                 // gives an empty string.
                 if (TreeView == null) return string.Empty;
                 var value = new StringBuilder();
                 var node = this;
                 do
                 {
-                    value.Insert(0, TreeView.PathSeparator + node.Name);
+                    value.Insert(0, node.Parent == null ? node.Text : TreeView.PathSeparator + node.Text);
                     node = node.Parent;
                 } while (node != null);
                 return value.ToString();

@@ -44,9 +44,11 @@ namespace Elvalia.Forms.Skin
                     Remove(this[index]);
                 else
                 {
-                    // The node that is replaced keeps its parentCollection link.
+                    // The node that is replaced is detached.
+                    collection[index].parentCollection = null;
                     collection[index] = value;
-                    value.parentCollection = this;
+                    Attach(value);
+                    treeView?.Invalidate();
                 }
             }
         }
@@ -65,18 +67,15 @@ namespace Elvalia.Forms.Skin
 
         #region 方法
         /// <summary>
-        /// Returns the new Count, not the index, so adding to an empty collection returns 1. No
-        /// duplicate check is made, so the same node can appear twice. treeView is passed down only
-        /// one level.
+        /// Returns the index of the added node. No duplicate check is made, so the same node can
+        /// appear twice. treeView is passed down to every level below the node.
         /// </summary>
         public virtual int Add(TreeNode node)
         {
             collection.Add(node);
-            node.parentCollection = this;
-            if (node.nodes != null)
-                node.nodes.treeView = treeView;
+            Attach(node);
             treeView?.Invalidate();
-            return Count;
+            return Count - 1;
         }
 
         public virtual TreeNode Add(string text)
@@ -122,25 +121,35 @@ namespace Elvalia.Forms.Skin
         }
 
         /// <summary>
-        /// Throws if nodes is null. Each node is linked to this collection, and its own children
-        /// get this tree.
+        /// Throws if nodes is null. Each node is linked to this collection, and every level below
+        /// it gets this tree.
         /// </summary>
         public virtual void AddRange(TreeNode[] nodes)
         {
             collection.AddRange(nodes);
 
             foreach (var node in nodes)
-            {
-                node.parentCollection = this;
-                if (node.nodes != null)
-                    node.nodes.treeView = treeView;
-            }
+                Attach(node);
 
             treeView?.Invalidate();
         }
 
         /// <summary>
-        /// Detaches every node so that its TreeView becomes null. No repaint is requested.
+        /// Links the node to this collection and hands this tree down to every level below it.
+        /// </summary>
+        private void Attach(TreeNode node)
+        {
+            node.parentCollection = this;
+            if (node.nodes != null)
+            {
+                node.nodes.treeView = treeView;
+                foreach (TreeNode child in node.nodes)
+                    node.nodes.Attach(child);
+            }
+        }
+
+        /// <summary>
+        /// Detaches every node so that its TreeView becomes null, then repaints.
         /// </summary>
         public virtual void Clear()
         {
@@ -149,6 +158,7 @@ namespace Elvalia.Forms.Skin
                 node.parentCollection = null;
             }
             collection.Clear();
+            treeView?.Invalidate();
         }
 
         /// <summary>
@@ -240,12 +250,13 @@ namespace Elvalia.Forms.Skin
         }
 
         /// <summary>
-        /// Unlike Add, this neither sets treeView on the node's children nor repaints.
+        /// Like Add, this hands the tree down to every level below the node and repaints.
         /// </summary>
         public virtual void Insert(int index, TreeNode node)
         {
             collection.Insert(index, node);
-            node.parentCollection = this;
+            Attach(node);
+            treeView?.Invalidate();
         }
 
         public virtual TreeNode Insert(int index, string key, string text, string imageKey, string selectedImageKey)
@@ -263,16 +274,20 @@ namespace Elvalia.Forms.Skin
         }
 
         /// <summary>
-        /// Does nothing when the node is absent. A removed node keeps its parentCollection.
+        /// Does nothing when the node is absent. A removed node is detached, as Clear detaches.
         /// </summary>
         public void Remove(TreeNode node)
         {
-            collection.Remove(node);
+            if (collection.Remove(node))
+                node.parentCollection = null;
+            treeView?.Invalidate();
         }
 
         public virtual void RemoveAt(int index)
         {
+            collection[index].parentCollection = null;
             collection.RemoveAt(index);
+            treeView?.Invalidate();
         }
 
         /// <summary>

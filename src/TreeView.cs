@@ -693,7 +693,7 @@ namespace Elvalia.Forms.Skin
                 list.Add(node);
 
                 if (node.Nodes.Count > 0)
-                    list.AddRange(expandNodes(node.Nodes));
+                    list.AddRange(nodeCollectionFlat(node.Nodes));
             }
 
             return list;

@@ -29,5 +29,18 @@ namespace Elvalia.Forms.Skin.Tests
             var tabs = new TabControl();
             Assert.IsType<Design.CollectionEditor>(TypeDescriptor.GetEditor(tabs.TabPages, typeof(UITypeEditor)));
         }
+    
+        [Fact]
+        public void DrawItemGetsEachPagesPosition()
+        {
+            var tabs = new TabControl { Size = new System.Drawing.Size(300, 200) };
+            tabs.TabPages.Add("A");
+            tabs.TabPages.Add("B").TabVisible = false;
+            tabs.TabPages.Add("C");
+            var indexes = new System.Collections.Generic.List<int>();
+            tabs.DrawItem += (s, e) => indexes.Add(e.Index);
+            Ui.Paint(tabs).Dispose();
+            Assert.Equal(new[] { 0, 2 }, indexes);
+        }
     }
 }

@@ -81,5 +81,62 @@ namespace Elvalia.Forms.Skin.Tests
                 Assert.False(ColumnHas(bitmap, 15, Color.Black));
             }
         }
+    
+        [Fact]
+        public void FullPathJoinsTheTextsFromTheRoot()
+        {
+            var tree = new TreeView { PathSeparator = "/" };
+            var child = tree.Nodes.Add("Root").Nodes.Add("Child");
+            Assert.Equal("Root/Child", child.FullPath);
+        }
+
+        [Fact]
+        public void EveryLevelJoinsTheTreeAndEveryChangeRepaints()
+        {
+            var tree = new CountingTree { Size = new Size(200, 100) };
+            using (Ui.Show(tree))
+            {
+                var grandchild = new TreeNode("Grandchild");
+                var branch = new TreeNode("Branch", new[] { new TreeNode("Child", new[] { grandchild }) });
+                var inserted = new TreeNode("Inserted", new[] { new TreeNode("A", new[] { new TreeNode("B") }) });
+                tree.Nodes.Add(branch);
+                tree.Nodes.Insert(0, inserted);
+                Assert.Equal(2, grandchild.Level);
+                Assert.Same(tree, inserted.FirstNode.FirstNode.TreeView);
+
+                var replacement = new TreeNode("Replacement");
+                void Repaints(System.Action change)
+                {
+                    Ui.Pump();
+                    tree.Paints = 0;
+                    change();
+                    Ui.Pump();
+                    Assert.True(tree.Paints > 0);
+                }
+                Repaints(() => tree.Nodes.Insert(0, new TreeNode("X")));
+                Repaints(() => tree.Nodes.RemoveAt(0));
+                Repaints(() => tree.Nodes[0] = replacement);
+                Assert.Null(inserted.TreeView);
+                Repaints(() => tree.Nodes.Remove(branch));
+                Assert.Null(branch.TreeView);
+                Repaints(() => tree.Nodes.Clear());
+                Assert.Null(replacement.TreeView);
+            }
+        }
+
+        [Fact]
+        public void NodesUnderACollapsedBranchAreNotHit()
+        {
+            var tree = new TreeView { Size = new Size(200, 100) };
+            var child = tree.Nodes.Add("Root").Nodes.Add("Child");
+            var grandchild = child.Nodes.Add("Grandchild");
+            tree.ExpandAll();
+            Ui.Paint(tree).Dispose();
+            var point = grandchild.Bounds.Location;
+            Assert.Same(grandchild, tree.GetNodeAt(point));
+            child.Collapse();
+            Ui.Paint(tree).Dispose();
+            Assert.Null(tree.GetNodeAt(point));
+        }
     }
 }
