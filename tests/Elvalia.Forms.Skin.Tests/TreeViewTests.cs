@@ -24,6 +24,81 @@ namespace Elvalia.Forms.Skin.Tests
         }
 
         [Fact]
+        public void ClicksExpandCheckAndSelectWithTheirEvents()
+        {
+            var tree = new TreeView { CheckBoxes = true, Size = new Size(200, 100) };
+            var root = tree.Nodes.Add("Root");
+            var child = root.Nodes.Add("Child");
+            var events = new System.Collections.Generic.List<string>();
+            tree.BeforeExpand += (s, e) => events.Add("BeforeExpand " + e.Node.Text);
+            tree.AfterExpand += (s, e) => events.Add("AfterExpand " + e.Node.Text);
+            tree.BeforeCollapse += (s, e) => e.Cancel = true;
+            tree.AfterCollapse += (s, e) => events.Add("AfterCollapse");
+            tree.BeforeCheck += (s, e) => events.Add("BeforeCheck " + e.Node.Text);
+            tree.AfterCheck += (s, e) => events.Add("AfterCheck " + e.Node.Checked);
+            tree.BeforeSelect += (s, e) => events.Add("BeforeSelect " + e.Node.Text);
+            tree.AfterSelect += (s, e) => events.Add("AfterSelect " + e.Node.Text);
+            tree.NodeMouseClick += (s, e) => events.Add("Click " + e.Node.Text);
+            tree.NodeMouseDoubleClick += (s, e) => events.Add("DoubleClick " + e.Node.Text);
+            int row = tree.ItemHeight;
+            using (Ui.Show(tree))
+            {
+                // Row 0: the expander at x 11, the check box from 24, the text from 41.
+                Ui.Call(tree, "OnMouseDown", Ui.Left(14, row / 2));
+                Assert.True(root.IsExpanded);
+                Ui.Pump();
+                Ui.Call(tree, "OnMouseDown", Ui.Left(14, row / 2));
+                Assert.True(root.IsExpanded);
+                // Row 1 (level 1): the check box from 43, the text from 60.
+                Ui.Call(tree, "OnMouseDown", Ui.Left(48, row + row / 2));
+                Ui.Call(tree, "OnMouseDown", Ui.Left(65, row + row / 2));
+                Ui.Call(tree, "OnMouseClick", Ui.Left(65, row + row / 2));
+                Ui.Call(tree, "OnMouseDoubleClick", Ui.Left(65, row + row / 2, 2));
+            }
+            Assert.Equal(new[] { "BeforeExpand Root", "AfterExpand Root", "BeforeCheck Child", "AfterCheck True", "BeforeSelect Child", "AfterSelect Child", "Click Child", "DoubleClick Child" }, events);
+            Assert.Same(child, tree.SelectedNode);
+            Assert.True(child.Checked);
+        }
+
+        [Fact]
+        public void NodesNavigateCountAndFind()
+        {
+            var tree = new TreeView();
+            var a = tree.Nodes.Add("a", "A");
+            var b = tree.Nodes.Add("b", "B");
+            var deep = a.Nodes.Add("b", "Deep");
+            Assert.Equal(3, tree.GetNodeCount(true));
+            Assert.Equal(2, tree.GetNodeCount(false));
+            Assert.Equal(new[] { b }, tree.Nodes.Find("b", false));
+            Assert.Equal(new[] { deep, b }, tree.Nodes.Find("b", true));
+            Assert.Same(b, a.NextNode);
+            Assert.Same(a, b.PrevNode);
+            Assert.Null(a.PrevNode);
+            Assert.Equal(1, b.Index);
+            Assert.Equal(1, deep.Level);
+            Assert.Same(a, deep.Parent);
+
+            tree.ExpandAll();
+            Assert.True(a.IsExpanded);
+            tree.CollapseAll();
+            Assert.False(a.IsExpanded);
+        }
+
+        [Fact]
+        public void OwnerDrawGetsMeasuredNodes()
+        {
+            var tree = new TreeView { DrawMode = TreeViewDrawMode.OwnerDrawAll, Size = new Size(200, 100) };
+            tree.Nodes.Add("A");
+            tree.Nodes.Add("B");
+            tree.MeasureNode += (s, e) => e.Size = new Size(50, 30);
+            var drawn = new System.Collections.Generic.List<Rectangle>();
+            tree.DrawNode += (s, e) => drawn.Add(e.Bounds);
+            Ui.Paint(tree).Dispose();
+            Assert.Equal(new[] { new Rectangle(0, 0, 50, 30), new Rectangle(0, 30, 50, 30) }, drawn);
+            Assert.Same(tree.Nodes[1], tree.GetNodeAt(10, 40));
+        }
+
+        [Fact]
         public void NodeStateFollowsTheTree()
         {
             var tree = new TreeView { Size = new Size(200, 100) };
