@@ -32,6 +32,14 @@ namespace Elvalia.Forms.Skin.Tests
 
                 Assert.True((bool)Ui.Call(list, "ProcessDialogKey", Keys.Up));
                 Assert.Equal(0, list.SelectedIndex);
+                // Moving below the view scrolls through Get/SetScrollInfo and WM_VSCROLL.
+                for (int i = 0; i < 4; i++)
+                    list.Items.Add(new Fruit { Name = "More" });
+                Ui.Pump();
+                for (int i = 0; i < 5; i++)
+                    Ui.Call(list, "ProcessDialogKey", Keys.Down);
+                Assert.Equal(5, list.SelectedIndex);
+                list.SelectedIndex = 0;
 
                 var bounds = new List<Rectangle>();
                 list.DrawItem += (s, e) => bounds.Add(e.Bounds);
