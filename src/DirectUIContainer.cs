@@ -56,7 +56,6 @@ namespace Elvalia.Forms.Skin
                 e.Graphics.SetClip(rectChild);
                 PaintEventArgs arg = new PaintEventArgs(e.Graphics, rectChild);
                 item.Draw(arg);
-                e.Graphics.FillRectangle(Brushes.Yellow, rectChild);
             }
             // Undoes the accumulated per-child translations by returning to the offsets saved
             // before the loop.

@@ -12,7 +12,7 @@ namespace Elvalia.Forms.Skin.Tests
             public readonly List<Point> Clicks = new List<Point>();
             public Rectangle Clip;
             public override void OnMouseClick(MouseEventArgs e) => Clicks.Add(e.Location);
-            protected override void OnPaint(PaintEventArgs e) => Clip = e.ClipRectangle;
+            protected override void OnPaint(PaintEventArgs e) { Clip = e.ClipRectangle; base.OnPaint(e); }
         }
 
         [Fact]
@@ -22,7 +22,7 @@ namespace Elvalia.Forms.Skin.Tests
             var container = new DirectUIContainer { Dock = DockStyle.Fill };
             container.Bind(panel);
             var docked = new Element { Size = new Size(20, 20), Dock = DockStyle.Right };
-            var below = new Element { Location = new Point(10, 10), Size = new Size(40, 40) };
+            var below = new Element { BackColor = Color.Blue, Location = new Point(10, 10), Size = new Size(40, 40) };
             var above = new Element { Location = new Point(30, 30), Size = new Size(40, 40) };
             var edge = new Element { Location = new Point(80, 70), Size = new Size(40, 40) };
             container.Controls.Add(docked);
@@ -36,8 +36,11 @@ namespace Elvalia.Forms.Skin.Tests
 
             panel.Size = new Size(100, 100);
             using (var bitmap = new Bitmap(100, 100))
-            using (var g = Graphics.FromImage(bitmap))
-                container.Draw(new PaintEventArgs(g, new Rectangle(0, 0, 100, 100)));
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    container.Draw(new PaintEventArgs(g, new Rectangle(0, 0, 100, 100)));
+                Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(15, 15).ToArgb());
+            }
             Assert.Equal(new Rectangle(0, 0, 20, 30), edge.Clip);
 
             container.OnMouseClick(Ui.Left(35, 35));
