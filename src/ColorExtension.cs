@@ -15,6 +15,8 @@ namespace Elvalia.Forms.Skin
             // An opaque top colour leaves nothing of the base.
             float bA = baseColor.A - (fA * baseColor.A / 255);
             float am = fA + bA;
+            // Nothing shows through when both colours are fully transparent.
+            if (am == 0) return baseColor;
             int r = Convert.ToInt32((fA * parentColor.R + bA * baseColor.R) / am);
             int g = Convert.ToInt32((fA * parentColor.G + bA * baseColor.G) / am);
             int b = Convert.ToInt32((fA * parentColor.B + bA * baseColor.B) / am);

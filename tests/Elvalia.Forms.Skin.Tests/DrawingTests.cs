@@ -13,6 +13,7 @@ namespace Elvalia.Forms.Skin.Tests
         {
             Assert.Equal(Color.Black.ToArgb(), Color.White.Blend(Color.Black).ToArgb());
             Assert.Equal(Color.FromArgb(192, 85, 85, 85).ToArgb(), Color.FromArgb(128, Color.White).Blend(Color.FromArgb(128, Color.Black)).ToArgb());
+            Assert.Equal(0, Color.Transparent.Blend(Color.Transparent).A);
             Assert.Equal(Color.FromArgb(51, Color.Red), Color.Red.Get51Transparent());
             Assert.Equal(26, Color.Red.Get30Transparent().A);
         }
