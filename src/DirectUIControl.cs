@@ -141,6 +141,7 @@ namespace Elvalia.Forms.Skin
                 // Bottom and Right docking keep the element's own Height or Width and pin it to
                 // that edge.
                 case DockStyle.Bottom:
+                    Left = 0;
                     Width = pSize.Width;
                     Top = pSize.Height - Height;
                     break;
@@ -151,6 +152,7 @@ namespace Elvalia.Forms.Skin
                     break;
                 case DockStyle.Right:
                     Left = pSize.Width - Width;
+                    Top = 0;
                     Height = pSize.Height;
                     break;
                 case DockStyle.Fill:
@@ -172,6 +174,9 @@ namespace Elvalia.Forms.Skin
         {
             get => parent; set
             {
+                // The old parent's size is no longer followed.
+                if (parent != null)
+                    parent.SizeChanged -= Parent_SizeChanged;
                 parent = value;
                 // Elements docked before gaining a parent subscribe and lay out here.
                 if (Dock != DockStyle.None && value != null)
@@ -189,7 +194,6 @@ namespace Elvalia.Forms.Skin
 
         public virtual void OnMouseClick(MouseEventArgs e)
         {
-            MessageBox.Show(string.Format("{0} - {1}", Name, e.Location));
         }
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         protected virtual void OnMouseDoubleClick(MouseEventArgs e)

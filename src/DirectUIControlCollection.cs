@@ -41,10 +41,13 @@ namespace Elvalia.Forms.Skin
         }
 
         /// <summary>
-        /// Removing or clearing leaves each element's Parent and size subscription unchanged.
+        /// Removing or clearing detaches each element: its Parent becomes null and it no longer
+        /// follows the owner's size.
         /// </summary>
         public void Clear()
         {
+            foreach (var item in collection)
+                item.Parent = null;
             ((ICollection<DirectUIControl>)collection).Clear();
         }
 
@@ -75,11 +78,15 @@ namespace Elvalia.Forms.Skin
 
         public bool Remove(DirectUIControl item)
         {
-            return ((ICollection<DirectUIControl>)collection).Remove(item);
+            if (!((ICollection<DirectUIControl>)collection).Remove(item))
+                return false;
+            item.Parent = null;
+            return true;
         }
 
         public void RemoveAt(int index)
         {
+            collection[index].Parent = null;
             ((IList<DirectUIControl>)collection).RemoveAt(index);
         }
 
