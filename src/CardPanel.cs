@@ -66,21 +66,22 @@ namespace Elvalia.Forms.Skin
                     }
                 case 0x00A1: // WM_NCLBUTTONDOWN
                     {
-                        // LParam holds screen coordinates, so the point is converted to client
-                        // coordinates before being tested against the stored rectangles.
-                        Point point = new Point((int)m.LParam);
+                        // LParam holds screen coordinates, so the point is converted to window
+                        // coordinates, those of the stored rectangles, and kept for the pressed
+                        // colour.
+                        point = PointToWindow(new Point((int)m.LParam));
                         foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDec)
                         {
-                            if (item.Value.Contains(this.PointToClient(point)))
+                            if (item.Value.Contains(point))
                             {
                                 clickItem = item.Key;
                                 this.UpdateStyles();
                                 return;
                             }
                         }
-                        // Non-client clicks outside an action are swallowed too, so the default
-                        // handling never sees them.
-                        return;
+                        // Non-client clicks outside an action, on a border or scroll bar, go on to
+                        // the default handling.
+                        break;
                     }
                 case 0x000F: // WM_PAINT
                     {
@@ -93,7 +94,8 @@ namespace Elvalia.Forms.Skin
                         g.SmoothingMode = SmoothingMode.AntiAlias;
                         using (SolidBrush backBrush = new SolidBrush(this.BackColor))
                         {
-                            g.FillRectangle(backBrush, new Rectangle(0, 0, this.Width, this.Height));
+                            // Only the title band is filled, so the client area just painted stays.
+                            g.FillRectangle(backBrush, new Rectangle(0, 0, this.Width, TitleMargin * 2 + size.Height));
                         }
                         Rectangle rect = new Rectangle(10, TitleMargin, size.Width, size.Height);
                         TextRenderer.DrawText(g, Text, Font, rect, this.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
@@ -122,6 +124,7 @@ namespace Elvalia.Forms.Skin
                             rectangleDec[item] = recColorItem;
                         }
                         m.Result = IntPtr.Zero;
+                        g.Dispose();
                         Elvalia.Forms.Win32API.User32.ReleaseDC(m.HWnd.ToInt32(), hDC.ToInt32());
                         return;
                     }
@@ -135,7 +138,7 @@ namespace Elvalia.Forms.Skin
         #region 鼠标事件捕获
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            point = e.Location;
+            point = PointToWindow(PointToScreen(e.Location));
             base.OnMouseMove(e);
         }
         protected override void OnMouseDown(MouseEventArgs e)
@@ -144,7 +147,7 @@ namespace Elvalia.Forms.Skin
             {
                 foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDec)
                 {
-                    if (item.Value.Contains(e.Location))
+                    if (item.Value.Contains(PointToWindow(PointToScreen(e.Location))))
                     {
                         clickItem = item.Key;
                         this.UpdateStyles();
@@ -161,7 +164,7 @@ namespace Elvalia.Forms.Skin
             {
                 foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDec)
                 {
-                    if (item.Value.Contains(e.Location))
+                    if (item.Value.Contains(PointToWindow(PointToScreen(e.Location))))
                     {
                         this.UpdateStyles();
                         return;
@@ -169,6 +172,15 @@ namespace Elvalia.Forms.Skin
                 }
             }
             base.OnMouseUp(e);
+        }
+        /// <summary>
+        /// Converts a screen point to window coordinates, whose origin is the top-left corner of
+        /// the whole panel, title band included: the space the actions are drawn and stored in.
+        /// </summary>
+        private Point PointToWindow(Point screen)
+        {
+            Point origin = Parent.PointToScreen(Location);
+            return new Point(screen.X - origin.X, screen.Y - origin.Y);
         }
         private Color GetFouseColor(Rectangle rec, CardPanelItem item)
         {
@@ -179,7 +191,7 @@ namespace Elvalia.Forms.Skin
             else
             {
                 // Pressed is darkened with black and hover is lightened with white, both keyed to
-                // the last client mouse position.
+                // the last mouse position, in window coordinates.
                 if (rec.Contains(point) && clickItem == item)
                     borderColor = ColorExtension.Blend(borderColor, Color.FromArgb(Convert.ToInt32(255 * 0.1), Color.Black));
                 else if (rec.Contains(point))
@@ -192,11 +204,11 @@ namespace Elvalia.Forms.Skin
         #region 属性
         protected bool ShouldSerializeBackColor()
         {
-            return _text != null;
+            return BackColor != DefaultBackColor;
         }
         protected void ResetBackColor()
         {
-            _text = null;
+            base.ResetBackColor();
         }
 
         /// <summary>
