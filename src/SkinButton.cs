@@ -393,6 +393,7 @@ namespace Elvalia.Forms.Skin
         #region Loading
 
         Image loadIcon = Elvalia.Forms.Skin.Properties.Resources.btn_loding;
+        EventHandler loadIconFrameChanged;
         bool notifyDefault;
         private bool loading = false;
         /// <summary>
@@ -418,8 +419,9 @@ namespace Elvalia.Forms.Skin
                     {
                         lock (loadIcon)
                         {
-                            // The animation callback redraws the button on each frame.
-                            ImageAnimator.Animate(loadIcon, (sender, _) =>
+                            // The animation callback redraws the button on each frame, until
+                            // Loading is cleared.
+                            ImageAnimator.Animate(loadIcon, loadIconFrameChanged = (sender, _) =>
                             {
                                 ImageAnimator.UpdateFrames(loadIcon);
                                 this.Invalidate();
@@ -429,6 +431,7 @@ namespace Elvalia.Forms.Skin
                 }
                 else
                 {
+                    ImageAnimator.StopAnimate(loadIcon, loadIconFrameChanged);
                     this.Enabled = true;
                     this.Invalidate();
                 }
@@ -481,7 +484,7 @@ namespace Elvalia.Forms.Skin
 
         // 值
         [Category("样式"), Description("获取或设置与此控件关联的文本。"), DefaultValue("")]
-        public override string Text { get; set; }
+        public override string Text { get => base.Text; set { base.Text = value; Invalidate(); } }
         // 默认大小
         protected override System.Drawing.Size DefaultSize
         {

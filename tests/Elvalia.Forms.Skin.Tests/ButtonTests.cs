@@ -70,6 +70,11 @@ namespace Elvalia.Forms.Skin.Tests
                 button.Enabled = true;
                 Ui.Call(button, "OnClick", System.EventArgs.Empty);
                 Assert.Equal(DialogResult.OK, form.DialogResult);
+
+                bool repainted = false;
+                button.Invalidated += (s, e) => repainted = true;
+                button.Text = "Go";
+                Assert.True(repainted);
             }
         }
 
