@@ -123,7 +123,7 @@ namespace Elvalia.Forms.Skin
             int top = this.Padding.Top;
             int left = this.Padding.Left;
             int scroll_value = this.VerticalScroll.Value;
-            int client_width = this.Width - this.Padding.Left - this.Padding.Right;
+            int client_width = this.ClientSize.Width - this.Padding.Left - this.Padding.Right;
             int row_item_count = 0;
             int row_index = 0;
             int row_height = 0;

@@ -96,6 +96,25 @@ namespace Elvalia.Forms.Skin.Tests
         }
 
         [Fact]
+        public void LayoutViewWrapsWithinTheClientAreaBesideTheScrollBar()
+        {
+            var view = new LayoutView { Size = new Size(110, 60), ItemSize = new Size(48, 20) };
+            for (int i = 0; i < 10; i++)
+                view.Items.Add("T" + i);
+            var bounds = new List<Rectangle>();
+            view.DrawItem += (s, e) => bounds.Add(e.Bounds);
+            using (Ui.Show(view))
+            {
+                view.Width = 100;
+                Ui.Pump();
+                bounds.Clear();
+                Ui.Paint(view).Dispose();
+                Assert.InRange(view.ClientSize.Width, 48, 95);
+                Assert.All(bounds, b => Assert.InRange(b.Right, 0, view.ClientSize.Width));
+            }
+        }
+
+        [Fact]
         public void LayoutViewMeasureItemSetsTheTileSize()
         {
             var view = new LayoutView { Size = new Size(100, 80) };
