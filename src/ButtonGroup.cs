@@ -228,6 +228,7 @@ namespace Elvalia.Forms.Skin
                 {
                     e.Graphics.FillPath(brush, path);
                 }
+                path.Dispose();
 
                 DrawTextAndIcon(e.Graphics, item, x);
 
@@ -315,6 +316,7 @@ namespace Elvalia.Forms.Skin
                         strFormat.Alignment = StringAlignment.Center;
                         strFormat.LineAlignment = StringAlignment.Center;
                         gra.DrawString(button.Text, Font, brush, point, strFormat);
+                        strFormat.Dispose();
                     }
 
                     // Advances the start so the item drawn next sits right after the text.

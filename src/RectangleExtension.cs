@@ -23,9 +23,9 @@ namespace Elvalia.Forms.Skin
             GetRoundPath(rect, (float)leftTop, rightTop, leftBottom, rightBottom);
         public static GraphicsPath GetRoundPath(this Rectangle rect, float leftTop, float rightTop, float leftBottom, float rightBottom)
         {
-            var path = new GraphicsPath();
             if (rect.Width == 0 || rect.Height == 0)
                 throw new ArgumentException();
+            var path = new GraphicsPath();
             // With no rounding a plain rectangle is added in place of arcs.
             if (leftTop == 0 && rightTop == 0 && leftBottom == 0 && rightBottom == 0)
             {

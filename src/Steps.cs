@@ -96,7 +96,9 @@ namespace Elvalia.Forms.Skin
             StepsItem item = Items[index];
             int width = Width - Padding.Horizontal;
             if (Orientation == Orientation.Horizontal) width /= Items.Count;
-            SizeF size = graphics.MeasureString(item.Description, new Font("微软雅黑", 9f), width - (spacing * 2));
+            SizeF size;
+            using (var font = new Font("微软雅黑", 9f))
+                size = graphics.MeasureString(item.Description, font, width - (spacing * 2));
 
             e.ItemHeight = 24 + (int)size.Height + (spacing * 6);
             if (Orientation == Orientation.Horizontal) e.ItemHeight += 24;
@@ -141,13 +143,14 @@ namespace Elvalia.Forms.Skin
                 {
 
 
-                    var image = item.Image.CutEllipse();
-                    e.Graphics.DrawImage(image, statusrectangle, new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
+                    using (var image = item.Image.CutEllipse())
+                        e.Graphics.DrawImage(image, statusrectangle, new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
                 }
                 else
                 {
                     e.Graphics.DrawEllipse(pen, statusrectangle);
-                    TextRenderer.DrawText(e.Graphics, (e.Index + 1).ToString(), new Font("微软雅黑", 9f), statusrectangle, color, Color.Transparent, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+                    using (var font = new Font("微软雅黑", 9f))
+                        TextRenderer.DrawText(e.Graphics, (e.Index + 1).ToString(), font, statusrectangle, color, Color.Transparent, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
                 }
                 bool horizontal = Orientation == Orientation.Horizontal;
                 // The connecting line is drawn after every item but the last: across to the next
@@ -167,18 +170,21 @@ namespace Elvalia.Forms.Skin
                 // Horizontal items put the title under the circle, where the line does not run.
                 if (horizontal) titleRectangle = new Rectangle(e.Bounds.X + spacing, statusrectangle.Bottom + spacing, e.Bounds.Width - spacing * 2, statussize.Height);
 
-                TextRenderer.DrawText(e.Graphics, item.Title, new Font("微软雅黑", 12), titleRectangle, color, Color.Transparent, TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+                using (var font = new Font("微软雅黑", 12))
+                    TextRenderer.DrawText(e.Graphics, item.Title, font, titleRectangle, color, Color.Transparent, TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
                 //绘制描述文本
                 Rectangle contentRectangle = new Rectangle(statusrectangle.Right + spacing, statusrectangle.Bottom + spacing, e.Bounds.Width - statusrectangle.Width - spacing * 2 - 1, e.Bounds.Height - statussize.Height - spacing);
                 if (horizontal) contentRectangle = new Rectangle(titleRectangle.X, titleRectangle.Bottom + spacing, titleRectangle.Width, e.Bounds.Bottom - titleRectangle.Bottom - spacing);
                 using (var brush = new SolidBrush(color))
                 using (var strformat = new StringFormat())
+                using (var font = new Font("微软雅黑", 9f))
                 {
                     // NoClip lets long descriptions draw past their rectangle instead of being
                     // cut.
                     strformat.FormatFlags = StringFormatFlags.NoClip;
-                    e.Graphics.DrawString(item.Description, new Font("微软雅黑", 9f), brush, contentRectangle, strformat);
+                    e.Graphics.DrawString(item.Description, font, brush, contentRectangle, strformat);
                 }
+                pen.Dispose();
             }
 
         }

@@ -25,6 +25,7 @@ namespace Elvalia.Forms.Skin
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             SetStyle(ControlStyles.UserPaint, true);
             SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
+            SetStyle(ControlStyles.ResizeRedraw, true);
             base.BackColor = Color.Transparent;
         }
         void InitializeComponent()
@@ -69,6 +70,7 @@ namespace Elvalia.Forms.Skin
             {
                 var path = rectangle.GetRoundPath(circle);
                 e.Graphics.FillPath(brush, path);
+                path.Dispose();
             }
             // Knob size is the height minus the inset on both sides; at 1 px or less no knob is
             // drawn.
@@ -85,6 +87,7 @@ namespace Elvalia.Forms.Skin
                 var pieceCircle = Math.Min(darwrectangle.Width / 2, circle);
                 var path = darwrectangle.GetRoundPath(pieceCircle);
                 e.Graphics.FillPath(brush, path);
+                path.Dispose();
             }
         }
         protected override void OnClick(EventArgs e)

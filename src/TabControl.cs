@@ -205,6 +205,7 @@ namespace Elvalia.Forms.Skin
                 else if (this.Alignment == TabAlignment.Bottom || alignment == TabAlignment.Top)
                     h += rect.Width + Interval;
             }
+            pen.Dispose();
         }
 
         /// <summary>
@@ -643,6 +644,8 @@ namespace Elvalia.Forms.Skin
             if (!string.IsNullOrEmpty(g.page.Text))
                 e.Graphics.DrawString(g.page.Text, this.Font, brush, rect_text, format);
             brush.Dispose();
+            pen.Dispose();
+            format.Dispose();
         }
 
         /// <summary>

@@ -189,6 +189,7 @@ namespace Elvalia.Forms.Skin
                     //两张图片的尺寸不一样.png
                     Rectangle rectangle = new Rectangle(bounds.Right - 9 - 4, bounds.Y + (bounds.Height - image.Height) / 2, image.Width, image.Height);
                     e.Graphics.DrawImage(image, rectangle);
+                    image.Dispose();
                     // Only nodes with children get a button rectangle, so a click on a leaf's head
                     // never toggles it.
                     expanded_RectangleCollection.Add(new KeyValuePair<TreeNode, Rectangle>(node, rectangle));
@@ -221,6 +222,7 @@ namespace Elvalia.Forms.Skin
 
                     Rectangle rectangle2 = new Rectangle(rectangle.X, rectangle.Y + (rectangle.Height - image.Height) / 2, image.Width, image.Height);
                     e.Graphics.DrawImage(image, rectangle2);
+                    image.Dispose();
                     check_RectangleCollection.Add(new KeyValuePair<TreeNode, Rectangle>(node, rectangle2));
                 }
             }
@@ -731,6 +733,8 @@ namespace Elvalia.Forms.Skin
                 font = new Font(font, font.Style | FontStyle.Underline);
 
             TextRenderer.DrawText(e.Graphics, node.Text, font, bounds, colorText, colorBack, TextFormatFlags.VerticalCenter);
+            if (MouseMoveNode == node)
+                font.Dispose();
         }
 
         static TreeNode GetNodeAt(TreeNodeCollection nodeCollection, ref Point pt)
