@@ -16,7 +16,7 @@ namespace Elvalia.Forms.Skin
                 // With AutoSize on, width comes from the buttons, so the designer offers only top
                 // and bottom sizing.
                 if (this.Control.AutoSize)
-                    result = (SelectionRules.Moveable | SelectionRules.Locked
+                    result = (SelectionRules.Moveable
                                 | SelectionRules.TopSizeable
                                 | SelectionRules.BottomSizeable);
 

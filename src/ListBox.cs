@@ -180,7 +180,7 @@ namespace Elvalia.Forms.Skin
                 args.DrawBackground();
                 string text = item?.ToString();
                 if (item != null && !string.IsNullOrEmpty(DisplayMember))
-                    text = item.GetType().GetProperty(DisplayMember).GetValue(item, null)?.ToString();
+                    text = item.GetType().GetProperty(DisplayMember)?.GetValue(item, null)?.ToString();
                 TextRenderer.DrawText(args.Graphics, text, this.Font, args.Bounds, args.ForeColor, Color.Transparent, TextFormatFlags.VerticalCenter);
             }
             else

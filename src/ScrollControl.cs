@@ -57,7 +57,7 @@ namespace Elvalia.Forms.Skin
             base.OnScroll(se);
             this.Invalidate();
         }
-        protected bool ShouldSerializeBorderColor() { return borderColor != default(Color); }
-        protected void ResetBorderColor() { borderColor = default(Color); }
+        protected bool ShouldSerializeBorderColor() { return borderColor != Color.Gainsboro; }
+        protected void ResetBorderColor() { BorderColor = Color.Gainsboro; }
     }
 }

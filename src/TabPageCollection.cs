@@ -127,7 +127,7 @@ namespace Elvalia.Forms.Skin
             bool result = false;
             if (Contains(page))
             {
-                page.parent = owner;
+                page.parent = null;
                 // Taken out of the list first, so the owner's ControlRemoved handler finds it gone.
                 result =_collection.Remove(page);
                 owner.Controls.Remove(page);

@@ -60,9 +60,9 @@ namespace Elvalia.Forms.Skin
 
         bool IList.IsFixedSize => false;
 
-        object ICollection.SyncRoot => true;
+        object ICollection.SyncRoot => ((ICollection)collection).SyncRoot;
 
-        bool ICollection.IsSynchronized => true;
+        bool ICollection.IsSynchronized => false;
         #endregion
 
         #region 方法

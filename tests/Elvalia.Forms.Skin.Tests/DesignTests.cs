@@ -47,7 +47,7 @@ namespace Elvalia.Forms.Skin.Tests
             designer.Initialize(group);
             Assert.True(designer.SelectionRules.HasFlag(SelectionRules.RightSizeable));
             group.AutoSize = true;
-            Assert.Equal(SelectionRules.Moveable | SelectionRules.Locked | SelectionRules.TopSizeable | SelectionRules.BottomSizeable, designer.SelectionRules);
+            Assert.Equal(SelectionRules.Moveable | SelectionRules.TopSizeable | SelectionRules.BottomSizeable, designer.SelectionRules);
         }
     }
 }
