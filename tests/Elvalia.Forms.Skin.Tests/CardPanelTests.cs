@@ -71,7 +71,7 @@ namespace Elvalia.Forms.Skin.Tests
                 Assert.Equal(new Size(200, 100), card.ClientSize);
             }
         }
-    
+
         [Fact]
         public void TitleClicksHitTheActionsAndOtherClicksGoOn()
         {
