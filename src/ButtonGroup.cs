@@ -30,7 +30,7 @@ namespace Elvalia.Forms.Skin
         /// Hit-test rectangles rebuilt on every paint; mouse handling only sees buttons that have
         /// been painted at least once.
         /// </summary>
-        private Dictionary<ButtonGroupItem, Rectangle> rectangleDec = new Dictionary<ButtonGroupItem, Rectangle>();
+        private Dictionary<ButtonGroupItem, Rectangle> rectangleDic = new Dictionary<ButtonGroupItem, Rectangle>();
         /// <summary>
         /// (-1, -1) marks the pointer as outside the control, so no button shows hover shading.
         /// </summary>
@@ -187,7 +187,7 @@ namespace Elvalia.Forms.Skin
                 }
             }
             // Cleared first so buttons removed since the last paint can no longer be hit.
-            rectangleDec.Clear();
+            rectangleDic.Clear();
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
             e.Graphics.CompositingQuality = CompositingQuality.HighQuality;
@@ -224,7 +224,7 @@ namespace Elvalia.Forms.Skin
                     path = rectangle.GetRoundPath(0, round, 0, round);
                 }
 
-                using (var brush = new SolidBrush(GetFouseColor(rectangle, item)))
+                using (var brush = new SolidBrush(GetFocusColor(rectangle, item)))
                 {
                     e.Graphics.FillPath(brush, path);
                 }
@@ -234,7 +234,7 @@ namespace Elvalia.Forms.Skin
 
                 x += item.Width;
 
-                rectangleDec[item] = rectangle;
+                rectangleDic[item] = rectangle;
             }
             // Keeps the width in step with the buttons when they change without a call to
             // RefreshSize.
@@ -248,7 +248,7 @@ namespace Elvalia.Forms.Skin
         /// <param name="rec"></param>
         /// <param name="button"></param>
         /// <returns></returns>
-        private Color GetFouseColor(Rectangle rec, ButtonGroupItem button)
+        private Color GetFocusColor(Rectangle rec, ButtonGroupItem button)
         {
             var backColor = button.BackColor;
             // Disabled shading wins over hover and press, for either the button or the whole
@@ -364,7 +364,7 @@ namespace Elvalia.Forms.Skin
             {
                 // The first rectangle containing the point wins; base handling is skipped when a
                 // button is hit.
-                foreach (var item in rectangleDec)
+                foreach (var item in rectangleDic)
                 {
                     if (item.Value.Contains(e.Location))
                     {
@@ -383,7 +383,7 @@ namespace Elvalia.Forms.Skin
             clickButton = null;
             if (e.Button == MouseButtons.Left)
             {
-                foreach (var item in rectangleDec)
+                foreach (var item in rectangleDic)
                 {
                     if (item.Value.Contains(e.Location))
                     {

@@ -25,7 +25,7 @@ namespace Elvalia.Forms.Skin
             Buttons = new CardPanelCollection(this);
         }
 
-        private Dictionary<CardPanelItem, Rectangle> rectangleDec = new Dictionary<CardPanelItem, Rectangle>();
+        private Dictionary<CardPanelItem, Rectangle> rectangleDic = new Dictionary<CardPanelItem, Rectangle>();
         private Point point = new Point(-1, -1); // 鼠标当前位置
         private CardPanelItem clickItem;
 
@@ -70,7 +70,7 @@ namespace Elvalia.Forms.Skin
                         // coordinates, those of the stored rectangles, and kept for the pressed
                         // colour.
                         point = PointToWindow(new Point((int)m.LParam));
-                        foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDec)
+                        foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDic)
                         {
                             if (item.Value.Contains(point))
                             {
@@ -110,7 +110,7 @@ namespace Elvalia.Forms.Skin
                             g.DrawLine(pen, 0, _right, this.Width, _right);
                         }
                         // 添加容器里面的按钮绘制。
-                        rectangleDec.Clear();
+                        rectangleDic.Clear();
                         int offX = this.Width - TitleMargin;
                         // Actions are laid out right to left, so the first item in the collection
                         // sits at the far right.
@@ -118,10 +118,10 @@ namespace Elvalia.Forms.Skin
                         {
                             var size2 = TextRenderer.MeasureText(item.Text, this.Font);
                             Rectangle recColorItem = new Rectangle(offX - size2.Width, TitleMargin, size2.Width, size2.Height);
-                            var aColor = GetFouseColor(recColorItem, item);
+                            var aColor = GetFocusColor(recColorItem, item);
                             TextRenderer.DrawText(g, item.Text, Font, recColorItem, aColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                             offX -= size2.Width + TitleMargin;
-                            rectangleDec[item] = recColorItem;
+                            rectangleDic[item] = recColorItem;
                         }
                         m.Result = IntPtr.Zero;
                         g.Dispose();
@@ -145,7 +145,7 @@ namespace Elvalia.Forms.Skin
         {
             if (e.Button == MouseButtons.Left)
             {
-                foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDec)
+                foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDic)
                 {
                     if (item.Value.Contains(PointToWindow(PointToScreen(e.Location))))
                     {
@@ -162,7 +162,7 @@ namespace Elvalia.Forms.Skin
             clickItem = null;
             if (e.Button == MouseButtons.Left)
             {
-                foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDec)
+                foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDic)
                 {
                     if (item.Value.Contains(PointToWindow(PointToScreen(e.Location))))
                     {
@@ -182,7 +182,7 @@ namespace Elvalia.Forms.Skin
             Point origin = Parent.PointToScreen(Location);
             return new Point(screen.X - origin.X, screen.Y - origin.Y);
         }
-        private Color GetFouseColor(Rectangle rec, CardPanelItem item)
+        private Color GetFocusColor(Rectangle rec, CardPanelItem item)
         {
             Color borderColor = Configuration.DefaultTheme.Primary;
             // When disabled, the action text is the ForeColor blended with half-opaque white and

@@ -30,9 +30,9 @@ namespace Elvalia.Forms.Skin
             var rect = new RectangleF(0, 0, 14, 14);
             var backColor = Color.White;
             if (check) backColor = Color.FromArgb(66, 158, 251);
-            using (var brash = new SolidBrush(backColor))
+            using (var brush = new SolidBrush(backColor))
             {
-                e.Graphics.FillEllipse(brash, rect);
+                e.Graphics.FillEllipse(brush, rect);
                 if (check && progress > 0)
                 {
                     // Centres a progress-sized white dot, e.g. progress 6 gives offsets of 4.

@@ -49,8 +49,8 @@ namespace Elvalia.Forms.Skin
         private readonly bool VirtualScroll = false;//是否使用虚拟滚动条
         Rectangle vertical_scroll_rect = new Rectangle();
         Rectangle horizontal_scroll_rect = new Rectangle();
-        private bool vertical_scroll_foucs = false;
-        private bool horizontal_scroll_foucs = false;
+        private bool vertical_scroll_focus = false;
+        private bool horizontal_scroll_focus = false;
 
         //当前处于鼠标按下状态
         private protected bool drag_vertical_scroll = false;
@@ -90,12 +90,12 @@ namespace Elvalia.Forms.Skin
                 case (int)WindowMessages.WM_NCHITTEST:
                     // Leaving the thumb while it is highlighted forces a repaint so the hover
                     // colour drops back to the default brush.
-                    if (vertical_scroll_foucs && !vertical_scroll_rect.Contains(mousePoint))
+                    if (vertical_scroll_focus && !vertical_scroll_rect.Contains(mousePoint))
                     {
                         InvalidateScroll(m);
                         isBase = false;
                     }
-                    else if (horizontal_scroll_foucs && !horizontal_scroll_rect.Contains(mousePoint))
+                    else if (horizontal_scroll_focus && !horizontal_scroll_rect.Contains(mousePoint))
                     {
                         InvalidateScroll(m);
                         isBase = false;
@@ -169,9 +169,9 @@ namespace Elvalia.Forms.Skin
                 #region 调整光标
                 //移入滚动条
                 case (int)WindowMessages.WM_NCMOUSEMOVE:
-                    if (vertical_scroll_foucs && !vertical_scroll_rect.Contains(mousePoint))
+                    if (vertical_scroll_focus && !vertical_scroll_rect.Contains(mousePoint))
                         InvalidateScroll(m);
-                    else if (!vertical_scroll_foucs && vertical_scroll_rect.Contains(mousePoint))
+                    else if (!vertical_scroll_focus && vertical_scroll_rect.Contains(mousePoint))
                         InvalidateScroll(m);
                     else isBase = false;
                     break;
@@ -358,7 +358,7 @@ namespace Elvalia.Forms.Skin
                     // The thumb stays highlighted while dragging even when the pointer is off it.
                     if (vertical_scroll_rect.Contains(mousePoint) || drag_vertical_scroll)
                         brush = HoverBrush;
-                    vertical_scroll_foucs = vertical_scroll_rect.Contains(mousePoint);
+                    vertical_scroll_focus = vertical_scroll_rect.Contains(mousePoint);
                     if (!VirtualScroll)
                     {
                         OnPaintScrollBackgroundImage(new PaintEventArgs(imgGraphics, new Rectangle(0, 0, img.Width, img.Height)));

@@ -65,20 +65,20 @@ namespace Elvalia.Forms.Skin
                     }
                     break;
                 case Orientation.Vertical:
-                    int hight = 0;
+                    int height = 0;
                     for (int i = 0; i < Items.Count; i++)
                     {
                         StepsItem item = Items[i];
                         MeasureItemEventArgs arg = OnMeasureItem(e.Graphics, i);
                         // Items are stacked by their measured heights and shifted up by the scroll
                         // value.
-                        Rectangle rectangle = new Rectangle(Padding.Left, Padding.Top + hight - VerticalScroll.Value, arg.ItemWidth, arg.ItemHeight);
+                        Rectangle rectangle = new Rectangle(Padding.Left, Padding.Top + height - VerticalScroll.Value, arg.ItemWidth, arg.ItemHeight);
                         OnDrawItem(new DrawItemEventArgs(e.Graphics, Font, rectangle, i, DrawItemState.Default));
-                        hight += arg.ItemHeight;
+                        height += arg.ItemHeight;
                     }
                     // The scroll extent is updated during painting, so scrollbar range follows
                     // item sizes only after a paint.
-                    AutoScrollMinSize = new Size(0, hight + Padding.Bottom);
+                    AutoScrollMinSize = new Size(0, height + Padding.Bottom);
                     break;
             }
             base.OnPaint(e);

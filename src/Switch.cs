@@ -15,7 +15,7 @@ namespace Elvalia.Forms.Skin
     {
         int _circle;
         Color _backColor = Configuration.DefaultTheme.Info;
-        bool _clecked;
+        bool _checked;
         Color _selectedColor = Configuration.DefaultTheme.Success;
         int _interval = 2;
 
@@ -78,14 +78,14 @@ namespace Elvalia.Forms.Skin
             if (sheight <= 1) return;
             using (var brush = new SolidBrush(Color.White))
             {
-                Rectangle darwrectangle = default(Rectangle);
+                Rectangle drawRectangle = default(Rectangle);
                 // Checked places the knob at the right edge, unchecked at the left, both Interval
                 // from the border.
-                if (Checked) darwrectangle = new Rectangle(Width - Interval - sheight - 1, Height - sheight - Interval, sheight - 1, sheight - 1);
-                else darwrectangle = new Rectangle(Interval, Interval, sheight - 1, sheight - 1);
+                if (Checked) drawRectangle = new Rectangle(Width - Interval - sheight - 1, Height - sheight - Interval, sheight - 1, sheight - 1);
+                else drawRectangle = new Rectangle(Interval, Interval, sheight - 1, sheight - 1);
                 // The knob radius is capped at half its width so the path stays valid.
-                var pieceCircle = Math.Min(darwrectangle.Width / 2, circle);
-                var path = darwrectangle.GetRoundPath(pieceCircle);
+                var pieceCircle = Math.Min(drawRectangle.Width / 2, circle);
+                var path = drawRectangle.GetRoundPath(pieceCircle);
                 e.Graphics.FillPath(brush, path);
                 path.Dispose();
             }
@@ -165,9 +165,9 @@ namespace Elvalia.Forms.Skin
         [System.ComponentModel.DefaultValue(false)]
         public bool Checked
         {
-            get => _clecked; set
+            get => _checked; set
             {
-                _clecked = value;
+                _checked = value;
                 Invalidate();
             }
         }
