@@ -21,7 +21,7 @@ namespace Elvalia.Forms.Skin
         {
             // Names are taken from the count, e.g. the third unnamed item becomes CardPanelItem3;
             // removing items can lead to repeated names.
-            if (string.IsNullOrEmpty(item.Name)) item.Name = $"CardPanelItem" + (this.Count + 1);
+            if (string.IsNullOrEmpty(item.Name)) item.Name = "CardPanelItem" + (this.Count + 1);
             base.Add(item);
         }
     }

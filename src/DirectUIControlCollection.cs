@@ -26,9 +26,9 @@ namespace Elvalia.Forms.Skin
         /// <summary>
         /// The indexer setter and Insert store the element without setting its Parent.
         /// </summary>
-        public DirectUIControl this[int index] { get => ((IList<DirectUIControl>)collection)[index]; set => ((IList<DirectUIControl>)collection)[index] = value; }
+        public DirectUIControl this[int index] { get => collection[index]; set => collection[index] = value; }
 
-        public int Count => ((ICollection<DirectUIControl>)collection).Count;
+        public int Count => collection.Count;
 
         public bool IsReadOnly => ((ICollection<DirectUIControl>)collection).IsReadOnly;
 
@@ -37,7 +37,7 @@ namespace Elvalia.Forms.Skin
             // Parent is set before the element is stored, so a docked element is laid out against
             // the owner while being added.
             item.Parent = owner;
-            ((ICollection<DirectUIControl>)collection).Add(item);
+            collection.Add(item);
         }
 
         /// <summary>
@@ -48,37 +48,37 @@ namespace Elvalia.Forms.Skin
         {
             foreach (var item in collection)
                 item.Parent = null;
-            ((ICollection<DirectUIControl>)collection).Clear();
+            collection.Clear();
         }
 
         public bool Contains(DirectUIControl item)
         {
-            return ((ICollection<DirectUIControl>)collection).Contains(item);
+            return collection.Contains(item);
         }
 
         public void CopyTo(DirectUIControl[] array, int arrayIndex)
         {
-            ((ICollection<DirectUIControl>)collection).CopyTo(array, arrayIndex);
+            collection.CopyTo(array, arrayIndex);
         }
 
         public IEnumerator<DirectUIControl> GetEnumerator()
         {
-            return ((IEnumerable<DirectUIControl>)collection).GetEnumerator();
+            return collection.GetEnumerator();
         }
 
         public int IndexOf(DirectUIControl item)
         {
-            return ((IList<DirectUIControl>)collection).IndexOf(item);
+            return collection.IndexOf(item);
         }
 
         public void Insert(int index, DirectUIControl item)
         {
-            ((IList<DirectUIControl>)collection).Insert(index, item);
+            collection.Insert(index, item);
         }
 
         public bool Remove(DirectUIControl item)
         {
-            if (!((ICollection<DirectUIControl>)collection).Remove(item))
+            if (!collection.Remove(item))
                 return false;
             item.Parent = null;
             return true;
@@ -87,12 +87,12 @@ namespace Elvalia.Forms.Skin
         public void RemoveAt(int index)
         {
             collection[index].Parent = null;
-            ((IList<DirectUIControl>)collection).RemoveAt(index);
+            collection.RemoveAt(index);
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return ((IEnumerable)collection).GetEnumerator();
+            return collection.GetEnumerator();
         }
     }
 }

@@ -21,7 +21,6 @@ namespace Elvalia.Forms.Skin
             // Every FormButton shows the same text, whatever images it holds.
             if (destinationType == typeof(string) && value is FormButton)
             {
-                FormButton ph = (FormButton)value;
                 return "(Image)";
             }
             return base.ConvertTo(context, culture, value, destinationType);

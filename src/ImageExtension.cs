@@ -25,7 +25,7 @@ namespace Elvalia.Forms.Skin
                 {
                     // The texture is scaled so the source rect covers the output, e.g. a 200-wide
                     // rect into 100 gives 0.5.
-                    imgBrush.ScaleTransform(((float)bmp.Width / (float)rect.Width), ((float)bmp.Height / (float)rect.Height));
+                    imgBrush.ScaleTransform((float)bmp.Width / rect.Width, (float)bmp.Height / rect.Height);
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     g.FillEllipse(imgBrush, new Rectangle(0, 0, size.Width, size.Height));
                 }

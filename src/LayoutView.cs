@@ -125,7 +125,6 @@ namespace Elvalia.Forms.Skin
             int scroll_value = this.VerticalScroll.Value;
             int client_width = this.ClientSize.Width - this.Padding.Left - this.Padding.Right;
             int row_item_count = 0;
-            int row_index = 0;
             int row_height = 0;
             for (int i = 0; i < Items.Count; i++)
             {
@@ -144,7 +143,6 @@ namespace Elvalia.Forms.Skin
                 // still gets a row of its own instead of wrapping forever.
                 if (row_item_count > 0 && left + draw_item_size.Width > client_width)
                 {
-                    row_index++;
                     row_item_count = 0;
                     top += row_height + RowSpacing;
                     left = this.Padding.Left;

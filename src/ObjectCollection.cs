@@ -98,7 +98,7 @@ namespace Elvalia.Forms.Skin
 
         public IEnumerator<object> GetEnumerator()
         {
-            return (IEnumerator<object>)this.collection.GetEnumerator();
+            return this.collection.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

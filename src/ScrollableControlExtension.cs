@@ -83,7 +83,6 @@ namespace Elvalia.Forms.Skin
             arguments = null;
             bool isBase = true;
             var mousePoint = Control.PointToClient(System.Windows.Forms.Control.MousePosition);//鼠标位置
-            bool bAutoScroll = Control.VerticalScroll.Maximum > ClipRectangle.Height || Control.AutoScrollMinSize.Width > ClipRectangle.Width;//是否需要绘制滚动条
             switch (m.Msg)
             {
                 #region 获取光标位置
@@ -226,7 +225,6 @@ namespace Elvalia.Forms.Skin
         /// <param name="arguments">BeforeWndProc 输出的参数</param>
         public void AfterWndProc(Message m, object arguments)
         {
-            bool bAutoScroll = Control.VerticalScroll.Maximum > ClipRectangle.Height || Control.AutoScrollMinSize.Width > ClipRectangle.Width;//是否需要绘制滚动条
             switch (m.Msg)
             {
                 case (int)WindowMessages.WM_NCMOUSELEAVE:

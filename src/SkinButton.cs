@@ -60,7 +60,7 @@ namespace Elvalia.Forms.Skin
             // (alpha 128), which overrides every hover and press state.
             if (loading || !this.Enabled)
             {
-                backColor = (Color)ColorExtension.Blend(this.BackColor, Color.FromArgb((int)Math.Floor(256 * 0.5), Color.White));
+                backColor = ColorExtension.Blend(this.BackColor, Color.FromArgb((int)Math.Floor(256 * 0.5), Color.White));
             }
             else
             {
@@ -68,15 +68,15 @@ namespace Elvalia.Forms.Skin
                 // 255 * 0.1 floored.
                 if (down_status)
                 {
-                    backColor = (Color)ColorExtension.Blend(this.BackColor, Color.FromArgb((int)Math.Floor(255 * 0.1), Color.Black));
+                    backColor = ColorExtension.Blend(this.BackColor, Color.FromArgb((int)Math.Floor(255 * 0.1), Color.Black));
                     // The Default theme keeps a white face and takes its colour from the primary
                     // tint instead of darkening its white back colour.
                     if (this.ThemeStyle == ThemeStyleEnum.Default)
                     {
-                        borderColor = (Color)ColorExtension.Blend(Configuration.DefaultTheme.Primary, Color.FromArgb((int)Math.Floor(255 * 0.1), Color.Black));
+                        borderColor = ColorExtension.Blend(Configuration.DefaultTheme.Primary, Color.FromArgb((int)Math.Floor(255 * 0.1), Color.Black));
                         foreColor = borderColor;
                         if (this.Plain) backColor = Color.White;
-                        else backColor = (Color)ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.1), Configuration.DefaultTheme.Primary));
+                        else backColor = ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.1), Configuration.DefaultTheme.Primary));
                     }
                     else
                     {
@@ -93,15 +93,15 @@ namespace Elvalia.Forms.Skin
                         {
                             // Convert.ToInt32 rounds 25.5 to 26, while the floored blends
                             // elsewhere give 25, so this tint is one step stronger.
-                            backColor = (Color)ColorExtension.Blend(Color.White, Color.FromArgb(Convert.ToInt32(255 * 0.1), Configuration.DefaultTheme.Primary));
-                            borderColor = (Color)ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.3), Configuration.DefaultTheme.Primary));
+                            backColor = ColorExtension.Blend(Color.White, Color.FromArgb(Convert.ToInt32(255 * 0.1), Configuration.DefaultTheme.Primary));
+                            borderColor = ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.3), Configuration.DefaultTheme.Primary));
                         }
                     }
                     else
                     {
                         // A plain coloured button keeps its back colour on hover; only the solid
                         // look is lightened with white at alpha 51.
-                        if (!this.Plain) backColor = (Color)ColorExtension.Blend(this.BackColor, Color.FromArgb((int)Math.Floor(255 * 0.2), Color.White));
+                        if (!this.Plain) backColor = ColorExtension.Blend(this.BackColor, Color.FromArgb((int)Math.Floor(255 * 0.2), Color.White));
                         borderColor = backColor;
                     }
                 }
@@ -116,8 +116,8 @@ namespace Elvalia.Forms.Skin
                             // The foreground is taken from backColor before backColor is
                             // overwritten two lines later; reordering would lose the theme colour.
                             foreColor = backColor;
-                            borderColor = (Color)ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.4), backColor));
-                            backColor = (Color)ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.1), backColor));
+                            borderColor = ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.4), backColor));
+                            backColor = ColorExtension.Blend(Color.White, Color.FromArgb((int)Math.Floor(255 * 0.1), backColor));
                         }
                     }
                     else

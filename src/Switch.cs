@@ -63,7 +63,7 @@ namespace Elvalia.Forms.Skin
             if (!this.Enabled)
             {
                 // Disabled state blends the track colour with half-transparent white.
-                backcolor = backcolor.Blend(Color.FromArgb(Convert.ToInt32(128), Color.White));
+                backcolor = backcolor.Blend(Color.FromArgb(128, Color.White));
             }
 
             using (var brush = new SolidBrush(backcolor))

@@ -254,8 +254,7 @@ namespace Elvalia.Forms.Skin
 
             if (!ignoreChildren)
             {
-                var nodeColletion = Nodes;
-                Collapse(nodeColletion);
+                Collapse(Nodes);
             }
             TreeView?.Invalidate();
         }
@@ -283,8 +282,7 @@ namespace Elvalia.Forms.Skin
         {
             isExpanded = true;
 
-            var nodeColletion = Nodes;
-            ExpandAll(nodeColletion);
+            ExpandAll(Nodes);
 
             TreeView?.Invalidate();
         }

@@ -183,13 +183,11 @@ namespace Elvalia.Forms.Skin
         /// </summary>
         public TreeNode[] Find(string key, bool searchAllChildren)
         {
-            var findKey = key;
-
             var nodes = new List<TreeNode>();
             foreach (var node in collection)
             {
-                if (node.Name == findKey) nodes.Add(node);
-                if (searchAllChildren) Find(node.Nodes, ref findKey, ref nodes);
+                if (node.Name == key) nodes.Add(node);
+                if (searchAllChildren) Find(node.Nodes, ref key, ref nodes);
             }
             return nodes.ToArray();
         }

@@ -65,7 +65,7 @@ namespace Elvalia.Forms.Skin
             // Height). With ItemHeight 20, a scroll value of 50 and Height 100, the third row
             // spans 40–60, so it is drawn at y = -10.
             int top = -VerticalScroll.Value;
-            int top2 = VerticalScroll.Value; ;//修正修改树节点展开状态滚动条跳到第一个
+            int top2 = VerticalScroll.Value;//修正修改树节点展开状态滚动条跳到第一个
             // These hit-test lists are rebuilt on every paint. Mouse handling only sees rows that
             // were drawn in the most recent pass.
             check_RectangleCollection.Clear();

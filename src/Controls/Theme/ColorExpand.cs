@@ -7,7 +7,7 @@ namespace Elvalia.Forms.Skin.Controls.Theme {
     /// Alpha 51 out of 255, about 20 percent opacity, with the RGB of the given colour kept.
     /// </summary>
     public static Color Get51Transparent(this Color color) {
-      return Color.FromArgb(Convert.ToInt32(51.0), color);
+      return Color.FromArgb(51, color);
     }
 
     public static Color Get30Transparent(this Color color) {
