@@ -1,3 +1,4 @@
+using Elvalia.Forms.Win32API;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -44,7 +45,7 @@ namespace Elvalia.Forms.Skin
             var size = TextRenderer.MeasureText(Text, this.Font);
             switch (m.Msg)
             {
-                case 0x0083: // WM_NCCALCSIZE
+                case (int)WindowMessages.WM_NCCALCSIZE:
                     {
                         if (BorderStyle == BorderStyle.None)
                         {
@@ -64,7 +65,7 @@ namespace Elvalia.Forms.Skin
                         else base.WndProc(ref m);
                         return;
                     }
-                case 0x00A1: // WM_NCLBUTTONDOWN
+                case (int)WindowMessages.WM_NCLBUTTONDOWN:
                     {
                         // LParam holds screen coordinates, so the point is converted to window
                         // coordinates, those of the stored rectangles, and kept for the pressed
@@ -83,12 +84,12 @@ namespace Elvalia.Forms.Skin
                         // the default handling.
                         break;
                     }
-                case 0x000F: // WM_PAINT
+                case (int)WindowMessages.WM_PAINT:
                     {
                         // The client area is painted first, then the whole window DC is overdrawn
                         // for the title bar.
                         base.WndProc(ref m);
-                        var hDC = Elvalia.Forms.Win32API.User32.GetWindowDC(m.HWnd);
+                        var hDC = User32.GetWindowDC(m.HWnd);
                         if (hDC.ToInt32() == 0) return;
                         var g = Graphics.FromHdc(hDC);
                         g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -125,10 +126,10 @@ namespace Elvalia.Forms.Skin
                         }
                         m.Result = IntPtr.Zero;
                         g.Dispose();
-                        Elvalia.Forms.Win32API.User32.ReleaseDC(m.HWnd.ToInt32(), hDC.ToInt32());
+                        User32.ReleaseDC(m.HWnd.ToInt32(), hDC.ToInt32());
                         return;
                     }
-                case 0x00A0: // WM_NCMOUSEMOVE
+                case (int)WindowMessages.WM_NCMOUSEMOVE:
                     // Non-client mouse moves are swallowed and do not update the tracked point.
                     return;
             }
