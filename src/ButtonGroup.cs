@@ -309,13 +309,13 @@ namespace Elvalia.Forms.Skin
                 //绘制文本
                 if (!string.IsNullOrEmpty(button.Text))
                 {
-                    var point = new Rectangle(item_x, (Height - text_size.Height) / 2, text_size.Width, text_size.Height);
+                    var textRectangle = new Rectangle(item_x, (Height - text_size.Height) / 2, text_size.Width, text_size.Height);
                     using (var brush = new SolidBrush(this.ForeColor))
                     {
                         StringFormat strFormat = new StringFormat();
                         strFormat.Alignment = StringAlignment.Center;
                         strFormat.LineAlignment = StringAlignment.Center;
-                        gra.DrawString(button.Text, Font, brush, point, strFormat);
+                        gra.DrawString(button.Text, Font, brush, textRectangle, strFormat);
                         strFormat.Dispose();
                     }
 

@@ -105,10 +105,10 @@ namespace Elvalia.Forms.Skin
                             // 边框
                             g.DrawRectangle(pen, 0, 0, this.Width - 1, this.Height - 1);
                             // 横线
-                            int _right = TitleMargin * 2 + size.Height;
+                            int lineY = TitleMargin * 2 + size.Height;
                             // The divider is drawn at the bottom of the title band, at the same
                             // height reserved in WM_NCCALCSIZE.
-                            g.DrawLine(pen, 0, _right, this.Width, _right);
+                            g.DrawLine(pen, 0, lineY, this.Width, lineY);
                         }
                         // 添加容器里面的按钮绘制。
                         rectangleDic.Clear();
@@ -185,20 +185,20 @@ namespace Elvalia.Forms.Skin
         }
         private Color GetFocusColor(Rectangle rec, CardPanelItem item)
         {
-            Color borderColor = Configuration.DefaultTheme.Primary;
+            Color textColor = Configuration.DefaultTheme.Primary;
             // When disabled, the action text is the ForeColor blended with half-opaque white and
             // hover is ignored.
-            if (!this.Enabled) borderColor = ColorExtension.Blend(this.ForeColor, Color.FromArgb(Convert.ToInt32(255 * 0.5), Color.White));
+            if (!this.Enabled) textColor = ColorExtension.Blend(this.ForeColor, Color.FromArgb(Convert.ToInt32(255 * 0.5), Color.White));
             else
             {
                 // Pressed is darkened with black and hover is lightened with white, both keyed to
                 // the last mouse position, in window coordinates.
                 if (rec.Contains(point) && clickItem == item)
-                    borderColor = ColorExtension.Blend(borderColor, Color.FromArgb(Convert.ToInt32(255 * 0.1), Color.Black));
+                    textColor = ColorExtension.Blend(textColor, Color.FromArgb(Convert.ToInt32(255 * 0.1), Color.Black));
                 else if (rec.Contains(point))
-                    borderColor = ColorExtension.Blend(borderColor, Color.FromArgb(Convert.ToInt32(255 * 0.2), Color.White));
+                    textColor = ColorExtension.Blend(textColor, Color.FromArgb(Convert.ToInt32(255 * 0.2), Color.White));
             }
-            return borderColor;
+            return textColor;
         }
         #endregion
 

@@ -149,9 +149,9 @@ namespace Elvalia.Forms.Skin
             // either way.
             if (borderColor != Color.Transparent)
             {
-                using (Pen backBrush = new Pen(borderColor))
+                using (Pen borderPen = new Pen(borderColor))
                 {
-                    e.Graphics.DrawPath(backBrush, graphicsPath);
+                    e.Graphics.DrawPath(borderPen, graphicsPath);
                 }
             }
             graphicsPath.Dispose();

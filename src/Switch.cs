@@ -38,7 +38,7 @@ namespace Elvalia.Forms.Skin
 
         protected override void OnSizeChanged(EventArgs e)
         {
-            Refresh();
+            RefreshCircle();
             base.OnSizeChanged(e);
         }
 
@@ -46,7 +46,7 @@ namespace Elvalia.Forms.Skin
         /// Shrinks the corner radius when the control becomes smaller, keeping it at most half the
         /// shorter side.
         /// </summary>
-        void Refresh()
+        void RefreshCircle()
         {
             _circle = Math.Min(Math.Min(this.Height, this.Width) / 2, _circle);
         }

@@ -42,7 +42,7 @@ namespace Elvalia.Forms.Skin
         private ImageList m_ImageList;
         private TabPage m_SelectedTab;
         private Size itemSize;
-        private Dictionary<TabPage, Rectangle> dic = new Dictionary<TabPage, Rectangle>();
+        private Dictionary<TabPage, Rectangle> tabBounds = new Dictionary<TabPage, Rectangle>();
         private Point m_padding = new Point(6, 3);
         private bool m_showTabs = true;
         private Color m_BackColor = Color.White;
@@ -78,16 +78,16 @@ namespace Elvalia.Forms.Skin
         /// <param name="e"></param>
         protected override void OnPaint(PaintEventArgs e)
         {
-            struct_draw g = new struct_draw();
-            g.ck = this;
+            struct_draw draw = new struct_draw();
+            draw.owner = this;
 
             base.OnPaint(e);
             // Header bounds are rebuilt on every paint. Hit testing in mouse move and click reads
             // this dictionary, so before the first paint no header can be hit.
-            dic.Clear();
-            // h is the running x and m the running y of the next header. Each header advances one
-            // of them by its size plus Interval.
-            int h = 0, m = 0;
+            tabBounds.Clear();
+            // x and y are where the next header goes. Each header advances one of them by its size
+            // plus Interval.
+            int x = 0, y = 0;
             Rectangle rect = new Rectangle();
             // In design mode a click records designMode_SelectedTab instead of changing
             // SelectedTab, and that page takes precedence when the highlight is drawn.
@@ -103,62 +103,62 @@ namespace Elvalia.Forms.Skin
                 case TabAlignment.Bottom:
                     // Bottom headers start one pixel below the separator line, in the padding
                     // strip that refreshLayout reserves for them.
-                    m = Height - base.Padding.Bottom + 1;
-                    e.Graphics.DrawLine(pen, base.Padding.Left, Height - base.Padding.Bottom, Width - h, Height - base.Padding.Bottom);
+                    y = Height - base.Padding.Bottom + 1;
+                    e.Graphics.DrawLine(pen, base.Padding.Left, Height - base.Padding.Bottom, Width - x, Height - base.Padding.Bottom);
                     // Offset shifts only the first header. For example, with Offset 10, an
                     // Interval of 4 and headers 60 wide, the headers start at x 10, 74 and 138.
-                    h += Offset;
-                    rect = new Rectangle(0, m, h, this.ItemSize.Height);
+                    x += Offset;
+                    rect = new Rectangle(0, y, x, this.ItemSize.Height);
                     break;
                 case TabAlignment.Left:
                     e.Graphics.DrawLine(pen, base.Padding.Left - 1, base.Padding.Top - 1, base.Padding.Left - 1, Height - base.Padding.Bottom);
-                    m += Offset;
-                    rect = new Rectangle(0, 0, ItemSize.Width, m);
+                    y += Offset;
+                    rect = new Rectangle(0, 0, ItemSize.Width, y);
                     break;
                 case TabAlignment.Right:
                     // Right headers start one pixel to the right of the separator line, inside the
                     // reserved right padding.
-                    h = Width - base.Padding.Right + 1;
+                    x = Width - base.Padding.Right + 1;
                     e.Graphics.DrawLine(pen, Width - base.Padding.Right, base.Padding.Top - 1, Width - base.Padding.Right, Height - base.Padding.Bottom);
-                    m += Offset;
-                    rect = new Rectangle(h, 0, ItemSize.Width, m);
+                    y += Offset;
+                    rect = new Rectangle(x, 0, ItemSize.Width, y);
                     break;
                 case TabAlignment.Top:
                     e.Graphics.DrawLine(pen, base.Padding.Left, base.Padding.Top - 1, Width - base.Padding.Right, base.Padding.Top - 1);
-                    h += Offset;
-                    rect = new Rectangle(0, 0, h, ItemSize.Height);
+                    x += Offset;
+                    rect = new Rectangle(0, 0, x, ItemSize.Height);
                     break;
             }
-            int c = 0;
+            int index = 0;
             foreach (TabPage page in this.TabPages)
             {
-                g.page = page;
-                // Hidden pages get no bounds and are not drawn, but they still advance c, so the
-                // index passed to DrawItem stays the page's position in the collection. In design
-                // mode hidden pages are drawn so they can be selected.
+                draw.page = page;
+                // Hidden pages get no bounds and are not drawn, but they still advance index, so
+                // the index passed to DrawItem stays the page's position in the collection. In
+                // design mode hidden pages are drawn so they can be selected.
                 if (!page.TabVisible && !this.DesignMode)
                 {
-                    c++;
+                    index++;
                     continue;
                 }
-                g.image = page.Image;
+                draw.image = page.Image;
                 // ImageList images are used only when the page has no Image of its own. Index
                 // takes priority over key.
-                if (g.image == null && img_list != null)
+                if (draw.image == null && img_list != null)
                 {
                     if (page.ImageIndex >= 0)
-                        g.image = img_list.Images[page.ImageIndex];
+                        draw.image = img_list.Images[page.ImageIndex];
                     else if (!string.IsNullOrEmpty(page.ImageKey))
-                        g.image = img_list.Images[page.ImageKey];
+                        draw.image = img_list.Images[page.ImageKey];
 
                     // The focus image replaces the normal one while the page is selected or
                     // hovered. This check uses SelectedTab rather than the design-mode selection.
                     if (Equals(SelectedTab, page) || Equals(mouse_tabPage, page))
                     {
                         if (page.FocusImageIndex >= 0)
-                            g.image = img_list.Images[page.FocusImageIndex];
+                            draw.image = img_list.Images[page.FocusImageIndex];
                         else if (!string.IsNullOrEmpty(page.FocusImageKey))
-                            g.image = img_list.Images[page.FocusImageKey];
+                            draw.image = img_list.Images[page.FocusImageKey];
                     }
                 }
                 // Headers grow to fit their text but never shrink below ItemSize. Side headers
@@ -166,44 +166,44 @@ namespace Elvalia.Forms.Skin
                 Size s = e.Graphics.MeasureString(page.Text, Font).ToSize();
                 if (this.Alignment == TabAlignment.Left || alignment == TabAlignment.Right)
                 {
-                    if (g.image != null)
-                        rect = new Rectangle(h, m, ItemSize.Width, Math.Max(s.Width + g.image.Height + 6, ItemSize.Height));
+                    if (draw.image != null)
+                        rect = new Rectangle(x, y, ItemSize.Width, Math.Max(s.Width + draw.image.Height + 6, ItemSize.Height));
                     else
-                        rect = new Rectangle(h, m, ItemSize.Width, Math.Max(s.Width, ItemSize.Height));
+                        rect = new Rectangle(x, y, ItemSize.Width, Math.Max(s.Width, ItemSize.Height));
                 }
                 else if (this.Alignment == TabAlignment.Bottom || alignment == TabAlignment.Top)
                 {
-                    if (g.image != null)
-                        rect = new Rectangle(h, m, Math.Max(s.Width + g.image.Width + 6, ItemSize.Width), ItemSize.Height);
+                    if (draw.image != null)
+                        rect = new Rectangle(x, y, Math.Max(s.Width + draw.image.Width + 6, ItemSize.Width), ItemSize.Height);
                     else
-                        rect = new Rectangle(h, m, Math.Max(s.Width, ItemSize.Width), ItemSize.Height);
+                        rect = new Rectangle(x, y, Math.Max(s.Width, ItemSize.Width), ItemSize.Height);
                 }
                 else continue;
 
                 // The stored rectangle is in control coordinates and is the same one passed to the
                 // drawing code.
-                dic[page] = rect;
+                tabBounds[page] = rect;
 
-                g.itemState = DrawItemState.None;
+                draw.itemState = DrawItemState.None;
                 if (selectedTab == page)
-                    g.itemState |= DrawItemState.Selected;
+                    draw.itemState |= DrawItemState.Selected;
                 if (mouse_tabPage == page)
-                    g.itemState |= DrawItemState.HotLight;
+                    draw.itemState |= DrawItemState.HotLight;
                 if (!page.Enabled)
-                    g.itemState |= DrawItemState.Disabled;
+                    draw.itemState |= DrawItemState.Disabled;
                 else
-                    g.itemState |= DrawItemState.Default;
+                    draw.itemState |= DrawItemState.Default;
                 // When a DrawItem handler is attached, the built-in drawing is skipped entirely
                 // and the handler must paint the whole header.
                 if (this.DrawItem != null)
-                    DrawItem(this, new DrawItemEventArgs(e.Graphics, this.Font, rect, c, g.itemState));
+                    DrawItem(this, new DrawItemEventArgs(e.Graphics, this.Font, rect, index, draw.itemState));
                 else
-                    drawTabPage(new PaintEventArgs(e.Graphics, rect), ref g);
-                c++;
+                    drawTabPage(new PaintEventArgs(e.Graphics, rect), ref draw);
+                index++;
                 if (this.Alignment == TabAlignment.Left || alignment == TabAlignment.Right)
-                    m += rect.Height + Interval;
+                    y += rect.Height + Interval;
                 else if (this.Alignment == TabAlignment.Bottom || alignment == TabAlignment.Top)
-                    h += rect.Width + Interval;
+                    x += rect.Width + Interval;
             }
             pen.Dispose();
         }
@@ -292,8 +292,8 @@ namespace Elvalia.Forms.Skin
         /// <returns></returns>
         public Rectangle GetTabPageBounds(TabPage tabPage)
         {
-            if (dic.ContainsKey(tabPage))
-                return dic[tabPage];
+            if (tabBounds.ContainsKey(tabPage))
+                return tabBounds[tabPage];
             return new Rectangle();
         }
         #endregion
@@ -582,7 +582,7 @@ namespace Elvalia.Forms.Skin
         /// </summary>
         /// <param name="e"></param>
         /// <param name="g"></param>
-        private void drawTabPage(PaintEventArgs e, ref struct_draw g)
+        private void drawTabPage(PaintEventArgs e, ref struct_draw draw)
         {
             StringFormat format = new StringFormat();
             format.Alignment = StringAlignment.Center;
@@ -590,7 +590,7 @@ namespace Elvalia.Forms.Skin
             Pen pen = new Pen(Color.Gray, 2);
             // Only a selected or hovered header gets the accent underline, drawn on the edge that
             // faces the page content.
-            if (g.itemState.HasFlag(DrawItemState.Selected) || g.itemState.HasFlag(DrawItemState.HotLight))
+            if (draw.itemState.HasFlag(DrawItemState.Selected) || draw.itemState.HasFlag(DrawItemState.HotLight))
             {
                 pen.Color = Color.FromArgb(52, 143, 228);
                 switch (Alignment)
@@ -616,33 +616,33 @@ namespace Elvalia.Forms.Skin
             Rectangle rect_img = new Rectangle(), rect_text = e.ClipRectangle;
             // A header with an image and no text centers the image. A header with both puts the
             // image first and the text after a 3-pixel gap.
-            if (g.image != null && string.IsNullOrEmpty(g.page.Text))
-                rect_img = new Rectangle(e.ClipRectangle.X + (e.ClipRectangle.Width - g.image.Width) / 2, e.ClipRectangle.Y + (e.ClipRectangle.Height - g.image.Height) / 2, g.image.Width, g.image.Height);
+            if (draw.image != null && string.IsNullOrEmpty(draw.page.Text))
+                rect_img = new Rectangle(e.ClipRectangle.X + (e.ClipRectangle.Width - draw.image.Width) / 2, e.ClipRectangle.Y + (e.ClipRectangle.Height - draw.image.Height) / 2, draw.image.Width, draw.image.Height);
             switch (this.Alignment)
             {
                 case TabAlignment.Top:
                 case TabAlignment.Bottom:
-                    if (g.image != null && !string.IsNullOrEmpty(g.page.Text))
+                    if (draw.image != null && !string.IsNullOrEmpty(draw.page.Text))
                     {
-                        rect_img = new Rectangle(e.ClipRectangle.X, e.ClipRectangle.Y + (e.ClipRectangle.Height - g.image.Height) / 2, g.image.Width, g.image.Height);
+                        rect_img = new Rectangle(e.ClipRectangle.X, e.ClipRectangle.Y + (e.ClipRectangle.Height - draw.image.Height) / 2, draw.image.Width, draw.image.Height);
                         rect_text = new Rectangle(e.ClipRectangle.X + rect_img.Width + 3, e.ClipRectangle.Y, e.ClipRectangle.Width - (rect_img.Width + 3), e.ClipRectangle.Height);
                     }
                     break;
                 case TabAlignment.Left:
                 case TabAlignment.Right:
                     format.FormatFlags = StringFormatFlags.DirectionVertical;
-                    if (g.image != null && !string.IsNullOrEmpty(g.page.Text))
+                    if (draw.image != null && !string.IsNullOrEmpty(draw.page.Text))
                     {
-                        rect_img = new Rectangle(e.ClipRectangle.X + (e.ClipRectangle.Width - g.image.Width) / 2, e.ClipRectangle.Y + 3, g.image.Width, g.image.Height);
+                        rect_img = new Rectangle(e.ClipRectangle.X + (e.ClipRectangle.Width - draw.image.Width) / 2, e.ClipRectangle.Y + 3, draw.image.Width, draw.image.Height);
                         rect_text = new Rectangle(e.ClipRectangle.X, e.ClipRectangle.Y + rect_img.Height + 3, e.ClipRectangle.Width, e.ClipRectangle.Height - (rect_img.Height + 3));
                     }
                     break;
             }
             // An empty rectangle means there is no image to draw.
             if (rect_img != new Rectangle())
-                e.Graphics.DrawImage(g.image, rect_img);
-            if (!string.IsNullOrEmpty(g.page.Text))
-                e.Graphics.DrawString(g.page.Text, this.Font, brush, rect_text, format);
+                e.Graphics.DrawImage(draw.image, rect_img);
+            if (!string.IsNullOrEmpty(draw.page.Text))
+                e.Graphics.DrawString(draw.page.Text, this.Font, brush, rect_text, format);
             brush.Dispose();
             pen.Dispose();
             format.Dispose();
@@ -683,7 +683,7 @@ namespace Elvalia.Forms.Skin
         private struct struct_draw
         {
             public DrawItemState itemState;
-            public TabControl ck;
+            public TabControl owner;
             public Image image;
             public TabPage page;
         }

@@ -59,13 +59,13 @@ namespace Elvalia.Forms.Skin
             base.OnPaint(e);
 
             int index = 0;
-            int topTSize = 0;
-            // top is where the first row lands after scrolling; top2 is the scroll offset itself.
-            // A row spanning [topTSize, topTSize_) is drawn only if it overlaps [top2, top2 +
-            // Height). With ItemHeight 20, a scroll value of 50 and Height 100, the third row
-            // spans 40–60, so it is drawn at y = -10.
+            int rowTop = 0;
+            // top is where the first row lands after scrolling; scrollValue is the scroll offset
+            // itself. A row spanning [rowTop, rowBottom) is drawn only if it overlaps [scrollValue,
+            // scrollValue + Height). With ItemHeight 20, a scroll value of 50 and Height 100, the
+            // third row spans 40–60, so it is drawn at y = -10.
             int top = -VerticalScroll.Value;
-            int top2 = VerticalScroll.Value;//修正修改树节点展开状态滚动条跳到第一个
+            int scrollValue = VerticalScroll.Value;//修正修改树节点展开状态滚动条跳到第一个
             // These hit-test lists are rebuilt on every paint. Mouse handling only sees rows that
             // were drawn in the most recent pass.
             check_RectangleCollection.Clear();
@@ -89,15 +89,15 @@ namespace Elvalia.Forms.Skin
                 // may change it, and the height it sets moves every row below it.
                 MeasureTreeNodeEventArgs args = new MeasureTreeNodeEventArgs(node, new Size(TextRenderer.MeasureText(node.Text, Font).Width, ItemHeight), TreeNodeStates.Default);
                 OnMeasureNode(args);
-                int topTSize_ = topTSize + args.Size.Height;
-                if (topTSize_ > top2 && topTSize < top2 + Height)
-                    drawNode(e, args, top + topTSize, index);
+                int rowBottom = rowTop + args.Size.Height;
+                if (rowBottom > scrollValue && rowTop < scrollValue + Height)
+                    drawNode(e, args, top + rowTop, index);
                 index++;
-                topTSize += args.Size.Height;
+                rowTop += args.Size.Height;
             }
             // The scroll range is the sum of all row heights, including rows that were skipped for
             // being off screen.
-            AutoScrollMinSize = new Size(0, topTSize + 1);
+            AutoScrollMinSize = new Size(0, rowTop + 1);
         }
 
         /// <summary>
@@ -245,12 +245,12 @@ namespace Elvalia.Forms.Skin
                 else if (MouseMoveNode == node)
                     treeNodeStates = TreeNodeStates.Hot;
 
-                DrawTreeNodeEventArgs args_ = new DrawTreeNodeEventArgs(e.Graphics, node, bounds, treeNodeStates);
-                OnDrawNode(args_);
+                DrawTreeNodeEventArgs drawArgs = new DrawTreeNodeEventArgs(e.Graphics, node, bounds, treeNodeStates);
+                OnDrawNode(drawArgs);
 
                 // When the handler sets DrawDefault, the standard text is drawn on top of whatever
                 // it painted.
-                if (args_.DrawDefault)
+                if (drawArgs.DrawDefault)
                     drawText(bounds, node, ref e);
             }
             // The text rectangle is stored as the node's bounds, and the same rectangle is
