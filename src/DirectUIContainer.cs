@@ -33,7 +33,7 @@ namespace Elvalia.Forms.Skin
             collectionRectangle.Clear();
             base.OnPaint(e);
             #region Draw Childs
-            int t = 0, l = 0;
+            int top = 0, left = 0;
             float cLeft = 0, cTop = 0;
             float savedTransformX = e.Graphics.Transform.OffsetX;
             float savedTransformY = e.Graphics.Transform.OffsetY;
@@ -42,7 +42,7 @@ namespace Elvalia.Forms.Skin
                 Rectangle rectChild = new Rectangle(item.Location, item.Size);
                 // Children lying wholly outside the container are skipped and get no hit
                 // rectangle.
-                if (rectChild.Bottom <= t || rectChild.Top >= t + Height || rectChild.Right <= l || rectChild.Left >= l + Width)
+                if (rectChild.Bottom <= top || rectChild.Top >= top + Height || rectChild.Right <= left || rectChild.Left >= left + Width)
                     continue;
                 // The translation is relative to the previous child, so each child draws with its
                 // own top-left at the origin.

@@ -25,9 +25,9 @@ namespace Elvalia.Forms.Skin
         {
             get
             {
-                if (Control is Form form1)
+                if (Control is Form form)
                 {
-                    return form1.ClientRectangle;
+                    return form.ClientRectangle;
                 }
                 else
                 {

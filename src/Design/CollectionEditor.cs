@@ -19,19 +19,19 @@ namespace Elvalia.Forms.Skin.Design {
       var dialog = base.CreateCollectionForm();
       // Reads the dialog's private "propertyBrowser" field by reflection; if the field is not
       // found, the dialog is returned unchanged.
-      var grid = dialog.GetType().GetField("propertyBrowser", BindingFlags.NonPublic | BindingFlags.Instance);
-      if (grid != null) {
-        this.grid = grid.GetValue(dialog) as System.Windows.Forms.PropertyGrid;
+      var gridField = dialog.GetType().GetField("propertyBrowser", BindingFlags.NonPublic | BindingFlags.Instance);
+      if (gridField != null) {
+        this.grid = gridField.GetValue(dialog) as System.Windows.Forms.PropertyGrid;
         this.grid.HelpVisible = true;
         System.Windows.Forms.ContextMenuStrip cms = new System.Windows.Forms.ContextMenuStrip();
         cms.Items.Add("重置");
-        cms.Items[0].Click += CustomCollectionEditor_Click;
+        cms.Items[0].Click += ResetItem_Click;
         this.grid.ContextMenuStrip = cms;
       }
       return dialog;
     }
 
-    private void CustomCollectionEditor_Click(object sender, EventArgs e) {
+    private void ResetItem_Click(object sender, EventArgs e) {
       // Only reachable once CreateCollectionForm has set grid, because the menu is attached there.
       grid.ResetSelectedProperty();
     }
