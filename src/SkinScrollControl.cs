@@ -1,3 +1,4 @@
+using Elvalia.Forms.Win32API;
 using System.Runtime.InteropServices;
 
 namespace Elvalia.Forms.Skin
@@ -7,7 +8,7 @@ namespace Elvalia.Forms.Skin
     /// </summary>
     internal static class SkinScrollControl
     {
-        public const int WM_NCCALCSIZE = 0x0083;
+        public const int WM_NCCALCSIZE = (int)WindowMessages.WM_NCCALCSIZE;
 
         [StructLayout(LayoutKind.Sequential)]
         public struct RECT
