@@ -146,9 +146,10 @@ namespace Elvalia.Forms.Skin
         {
             if (e.Button == MouseButtons.Left)
             {
+                Point windowPoint = PointToWindow(PointToScreen(e.Location));
                 foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDic)
                 {
-                    if (item.Value.Contains(PointToWindow(PointToScreen(e.Location))))
+                    if (item.Value.Contains(windowPoint))
                     {
                         clickItem = item.Key;
                         this.UpdateStyles();
@@ -163,9 +164,10 @@ namespace Elvalia.Forms.Skin
             clickItem = null;
             if (e.Button == MouseButtons.Left)
             {
+                Point windowPoint = PointToWindow(PointToScreen(e.Location));
                 foreach (KeyValuePair<CardPanelItem, Rectangle> item in rectangleDic)
                 {
-                    if (item.Value.Contains(PointToWindow(PointToScreen(e.Location))))
+                    if (item.Value.Contains(windowPoint))
                     {
                         this.UpdateStyles();
                         return;
